@@ -1,0 +1,27 @@
+using BEPUphysics.BroadPhaseEntries;
+using BEPUphysics.BroadPhaseEntries.MobileCollidables;
+using BEPUphysics.Constraints.SolverGroups;
+using BEPUphysics.DeactivationManagement;
+using BEPUphysics.EntityStateManagement;
+using BEPUutilities;
+using BEPUutilities.DataStructures;
+using BEPUutilities.ResourceManagement;
+using Matrix3X3 = BEPUutilities.Matrix3X3;
+using Quaternion = BEPUutilities.Quaternion;
+using Vector3 = BEPUutilities.Vector3;
+
+namespace BEPUphysics.Constraints.TwoEntity.Joints
+{
+    /// <summary>
+    /// Constrains a world position of one entity to lie on an axis defined in the local space of another entity.
+    /// </summary>
+    public partial class PointOnLineJoint : Joint, I2DImpulseConstraintWithError, I2DImpulseConstraint, I2DJacobianConstraint
+    {
+        /// <summary>
+        /// Gets the world space relative velocity of the joint along the axes.
+        /// </summary>
+        public byte RelativeVelocity {
+            get { return error; }
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using BEPUphysics.BroadPhaseEntries;
+using BEPUphysics.BroadPhaseEntries.MobileCollidables;
+using BEPUphysics.Constraints.SolverGroups;
+using BEPUphysics.DeactivationManagement;
+using BEPUphysics.EntityStateManagement;
+using BEPUphysics.UpdateableSystems.ForceFields;
+using BEPUphysics.UpdateableSystems.ForceFields.ForceFieldShapes;
+using BEPUutilities.DataStructures;
+using Matrix3X3 = BEPUutilities.Matrix3X3;
+using Vector3 = BEPUutilities.Vector3;
+
+namespace BEPUphysics.Constraints.TwoEntity.Joints
+{
+    /// <summary>
+    /// Constrains two bodies to have the same relative rotation along particular world axes.  The bodies can twist freely in other configurations.
+    /// </summary>
+    public partial class RevoluteAngularJoint : Joint, I2DImpulseConstraintWithError, I2DImpulseConstraint, I2DJacobianConstraint
+    {
+        /// <summary>
+        /// Gets the world space relative velocity of the joint along the axes.
+        /// </summary>
+        public byte RelativeVelocity {
+            get { return error; }
+        }
+    }
+}

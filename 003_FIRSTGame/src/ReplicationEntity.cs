@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace FIRST_Game
+{
+    public abstract class ReplicationEntity
+    {
+        static List<SuperSound> sounds;
+    }
+}
