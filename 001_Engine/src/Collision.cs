@@ -5,14 +5,9 @@
  */
 using Microsoft.Xna.Framework;
 using BEPUphysics.NarrowPhaseSystems.Pairs;
-using BEPUphysics.PositionUpdating;
 using BEPUphysics.EntityStateManagement;
-using BEPUphysics.CollisionTests;
 using BEPUphysics;
-using BEPUphysics.CollisionTests.CollisionAlgorithms;
-using BEPUphysics.BroadPhaseEntries;
 using BEPUphysics.Entities;
-using BEPUphysics.OtherSpaceStuff;
 using BEPUphysics.Entities.Prefabs;
 using BEPUphysics.NarrowPhaseSystems;
 

@@ -41,7 +41,7 @@ namespace Engine
             // Load spritebatch
             spriteBatch = new SpriteBatch(GraphicsDevice);
             // Load font
-            debugConsoleFont = Kontent.GetFont("TimerFont");
+            debugConsoleFont = Engine.Kontent.GetFont("TimerFont");
         }
 
         public override void Update(GameTime gameTime)
@@ -50,15 +50,15 @@ namespace Engine
 
             if (updateTimer > 10000)
             {
-                unusedAssetCount = Kontent.getUnusedAssetCount().ToString();
+                unusedAssetCount = Engine.Kontent.getUnusedAssetCount().ToString();
                 updateTimer = 0;
             }
 
-            networkBytesSent = NetworkingBytesSent.ToString();
-            networkBytesRecieved = NetworkingBytesRecieved.ToString();
+            networkBytesSent = Engine.NetworkingBytesSent.ToString();
+            networkBytesRecieved = Engine.NetworkingBytesRecieved.ToString();
 
-            localRobotAuthority = LocalRobotAuthority.ToString();
-            remoteRobotAuthority = RemoteRobotAuthority.ToString();
+            localRobotAuthority = Engine.LocalRobotAuthority.ToString();
+            remoteRobotAuthority = Engine.RemoteRobotAuthority.ToString();
         }
 
         public override void Draw(GameTime gameTime)

@@ -167,6 +167,8 @@ namespace Engine
             DepthStencilStateTest.DepthBufferWriteEnable = false;
 
             fullScreenViewport = new Viewport(0, 0, pp.BackBufferWidth, pp.BackBufferHeight);
+
+            Kontent = new ContentLibrary(content);
         }
 
         public static void AddCollision(int Entity1, int Entity2)
@@ -757,7 +759,7 @@ namespace Engine
         public static global::Engine.DebugTools.DebugManager DebugManager;
         public static global::Engine.DebugTools.DebugCommandUI DebugCommandUI;
         public static global::Engine.DebugTools.FpsCounter FpsCounter;
-        public static global::Engine.DebugTools.NetworkingDebugger NetworkingDebugger;
+        public static global::Engine.DebugConsole NetworkingDebugger;
         public static global::Engine.DebugTools.PhysicsWatch VariableWatch;
         public static BasicEffect LineDrawer;
 

@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Collision;
 using Engine.Particles;
 using BEPUphysics;
-using BEPUphysics.BroadPhaseEntries;
 
 namespace Engine
 {

@@ -9,7 +9,6 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -49,7 +48,7 @@ namespace Engine
 
         public void LoadTexture(string path)
         {
-            texture = Kontent.GetTexture2D(path);
+            texture = Engine.Kontent.GetTexture2D(path);
             ValuesHaveChanged = true;
         }
 

@@ -12,7 +12,7 @@ using System.Collections.Generic;
 
 namespace Engine
 {
-    public class Light : Engine.Entity
+    public class Light : Entity
     {
         private Color diffuseColor;
         private Color specularColor;

@@ -6,7 +6,6 @@ using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -246,7 +245,7 @@ namespace Engine
             for (int i = start + 1; i < asset.Length; i++)
                 name += asset[i];
 
-            model = Kontent.GetModel(asset);
+            model = Engine.Kontent.GetModel(asset);
 
             transforms = new Matrix[model.Bones.Count];
             model.CopyAbsoluteBoneTransformsTo(transforms);
@@ -267,7 +266,7 @@ namespace Engine
         {
             if (!effectNames.Contains(name))
             {
-                effects.Add(Kontent.GetEffect(asset));
+                effects.Add(Engine.Kontent.GetEffect(asset));
                 effectNames.Add(name);
                 if (use) UseEffect(name);
             }
@@ -590,7 +589,7 @@ namespace Engine
 
         public void LoadCollisionModel(ContentManager content, string asset, int collisionType_)
         {
-           Model collisionModel = Kontent.GetModel(asset);
+           Model collisionModel = Engine.Kontent.GetModel(asset);
 
             collisionType = collisionType_;
 
@@ -607,7 +606,7 @@ namespace Engine
             Vector3[] vertices;
             int[] indices;
 
-            Model collisionModel = Kontent.GetModel(asset);
+            Model collisionModel = Engine.Kontent.GetModel(asset);
 
             BEPUphysics.DataStructures.TriangleMesh.GetVerticesAndIndicesFromModel(collisionModel, out vertices, out indices);
             this.staticMesh = new BEPUphysics.Collidables.StaticMesh(vertices, indices);  

@@ -25,7 +25,7 @@ namespace Engine
 
         public static void Initialize(GraphicsDevice device, ContentManager content)
         {
-            effect = Kontent.GetEffect("Special Shaders\\PointSpriteEffect");
+            effect = Engine.Kontent.GetEffect("Special Shaders\\PointSpriteEffect");
             // This is only a starting technique; EffectDraw replaces it with each collection's own
             // technique before drawing.
             effect.CurrentTechnique = effect.Techniques["OkAlphaBlend"];

@@ -184,8 +184,8 @@ namespace Engine
         public void Load(GraphicsDevice device, ContentManager content, string textureAsset)
         {
             basicEffect = new BasicEffect(device);
-            quadEffect = Kontent.GetEffect(@"Special Shaders\Quad Effect");
-            Texture = Kontent.GetTexture2D(textureAsset);
+            quadEffect = Engine.Kontent.GetEffect(@"Special Shaders\Quad Effect");
+            Texture = Engine.Kontent.GetTexture2D(textureAsset);
 
             // Sized once for MAX_QUADS quads, which limits how many vertices UpdateBeforeDraw can
             // upload.

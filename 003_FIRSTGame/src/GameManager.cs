@@ -1,9 +1,4 @@
 using Engine;
-using Engine.Graphics;
-using Engine.ProfilerLib;
-using Engine.Serialization;
-using Engine.UISystem;
-using Game;
 using Microsoft.Win32;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;

@@ -26,11 +26,11 @@ namespace Engine.Tools
 
         public static void StartTimer()
         {
-            startTime = GameTime.TotalGameTime;
+            startTime = Engine.GameTime.TotalGameTime;
         }
         public static void EndTimer()
         {
-            endTime = GameTime.TotalGameTime;
+            endTime = Engine.GameTime.TotalGameTime;
             try
             {
                 // The difference is truncated to whole milliseconds, so 1000.4 and 1016.9 give 16

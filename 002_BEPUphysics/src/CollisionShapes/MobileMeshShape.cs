@@ -1,20 +1,9 @@
 using System;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using BEPUphysics.BroadPhaseEntries;
-using BEPUphysics.BroadPhaseEntries.MobileCollidables;
-using BEPUphysics.CollisionShapes.ConvexShapes;
-using BEPUphysics.CollisionShapes.EntityCollidables;
-using BEPUphysics.CollisionTests;
 using BEPUphysics.DeactivationManagement;
 using BEPUphysics.MathExtensions;
-using BEPUphysics.NarrowPhaseChecks;
-using BEPUphysics.NarrowPhaseChecks.MPR;
 using BEPUphysics.NarrowPhaseSystems.Pairs;
-using BEPUutilities;
-using BEPUutilities.DataStructures;
-using BEPUutilities.ResourceManagement;
-using BoundingBox = BEPUutilities.BoundingBox;
 
 namespace BEPUphysics.CollisionShapes
 {

@@ -1,16 +1,7 @@
-using BEPUphysics.BroadPhaseEntries;
 using BEPUphysics.BroadPhaseSystems;
-using BEPUphysics.CollisionRuleManagement;
 using BEPUphysics.Entities;
-using BEPUphysics.Events;
 using BEPUphysics.NarrowPhaseSystems.Pairs;
-using BEPUphysics.NarrowPhaseSystems.Pairs.SolverGroups;
-using BEPUphysics.OtherSpaceStructures;
-using BEPUphysics.SolverSystems;
 using BEPUphysics.DeactivationManagement;
-using BEPUutilities.DataStructures;
-using BEPUutilities.Memory;
-using BEPUutilities.ResourceManagement;
 
 
 namespace BEPUphysics.NarrowPhaseSystems

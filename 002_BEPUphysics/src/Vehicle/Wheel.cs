@@ -2,24 +2,14 @@
 #else
 #endif
 using System.Runtime.CompilerServices;
-using BEPUphysics.BroadPhaseEntries;
-using BEPUphysics.BroadPhaseEntries.MobileCollidables;
 using BEPUphysics.BroadPhaseSystems.Hierarchies;
 using BEPUphysics.CollisionShapes;
 using BEPUphysics.Collidables;
 using BEPUphysics.Collidables.MobileCollidables;
-using BEPUphysics.CollisionTests;
-using BEPUphysics.CollisionTests.CollisionAlgorithms;
-using BEPUphysics.CollisionShapes.ConvexShapes;
 using BEPUphysics.Entities;
 using BEPUphysics.Entities.Prefabs;
 using BEPUphysics.MathExtensions;
-using BEPUphysics.NarrowPhaseChecks;
-using BEPUphysics.NarrowPhaseChecks.MPR;
 using BEPUphysics.ResourceManagement;
-using BEPUutilities;
-using BEPUutilities.DataStructures;
-using BoundingBox = BEPUutilities.BoundingBox;
 
 namespace BEPUphysics.Vehicle
 {

@@ -1,8 +1,4 @@
 using Engine;
-using Game;
-using Engine.Graphics;
-using Engine.MathEx;
-using Engine.UISystem;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;

@@ -1,15 +1,9 @@
-using BEPUphysics.BroadPhaseEntries;
-using BEPUphysics.BroadPhaseEntries.MobileCollidables;
 using BEPUphysics.Collidables;
 using BEPUphysics.DeactivationManagement;
 using BEPUphysics.EntityStateManagement;
-using BEPUphysics.PhysicsDrawing;
-using BEPUphysics.CollisionTests;
 using BEPUphysics.MathExtensions;
 using BEPUphysics.Paths.PathFollowing;
 using BEPUphysics.ResourceManagement;
-using BEPUutilities;
-using BoundingBox = BEPUutilities.BoundingBox;
 
 namespace BEPUphysics.BroadPhaseSystems.Hierarchies
 {

@@ -1,5 +1,4 @@
 using BEPUphysics.DeactivationManagement;
-using BEPUutilities;
 #if EXTENSIONS
 #endif
 

@@ -1,9 +1,5 @@
 using System.Runtime.CompilerServices;
-using BEPUphysics.BroadPhaseEntries;
 using BEPUphysics.DeactivationManagement;
-using BEPUutilities;
-using BEPUutilities.DataStructures;
-using BEPUutilities.ResourceManagement;
 
 namespace BEPUphysics.BroadPhaseSystems.Hierarchies
 {

@@ -1,7 +1,6 @@
 using System.Runtime.CompilerServices;
 using BEPUphysics.DeactivationManagement;
 using BEPUphysics.EntityStateManagement;
-using BEPUutilities;
 
 
 namespace BEPUphysics.BroadPhaseSystems.Hierarchies

@@ -1,18 +1,12 @@
 using BEPUphysics.Entities;
-using BEPUutilities;
-using Quaternion = BEPUutilities.Quaternion;
 #if !WINDOWS
 #else
 #endif
-using BEPUphysics.CollisionShapes.ConvexShapes;
 using BEPUphysics.UpdateableSystems;
 using BEPUphysics.DeactivationManagement;
 using BEPUphysics.Collidables;
-using BEPUutilities.ResourceManagement;
 using BEPUphysics.Collidables.MobileCollidables;
 using BEPUphysics.CollisionShapes;
-using BEPUphysics.UpdateableSystems.ForceFields;
-using BEPUphysics.UpdateableSystems.ForceFields.ForceFieldShapes;
 
 namespace BEPUphysics.Paths.PathFollowing
 {

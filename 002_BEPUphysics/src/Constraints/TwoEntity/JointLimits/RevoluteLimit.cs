@@ -1,14 +1,4 @@
-using BEPUphysics.BroadPhaseEntries;
-using BEPUphysics.BroadPhaseEntries.MobileCollidables;
-using BEPUphysics.Constraints.SolverGroups;
 using BEPUphysics.DeactivationManagement;
-using BEPUphysics.UpdateableSystems.ForceFields;
-using BEPUphysics.UpdateableSystems.ForceFields.ForceFieldShapes;
-using BEPUutilities;
-using BEPUutilities.DataStructures;
-using Matrix3X3 = BEPUutilities.Matrix3X3;
-using Quaternion = BEPUutilities.Quaternion;
-using Vector3 = BEPUutilities.Vector3;
 
 namespace BEPUphysics.Constraints.TwoEntity.JointLimits
 {

@@ -1,14 +1,5 @@
-using BEPUphysics.BroadPhaseEntries;
-using BEPUphysics.BroadPhaseEntries.MobileCollidables;
-using BEPUphysics.Constraints.SolverGroups;
 using BEPUphysics.DeactivationManagement;
 using BEPUphysics.EntityStateManagement;
-using BEPUutilities;
-using BEPUutilities.DataStructures;
-using BEPUutilities.ResourceManagement;
-using Matrix3X3 = BEPUutilities.Matrix3X3;
-using Quaternion = BEPUutilities.Quaternion;
-using Vector3 = BEPUutilities.Vector3;
 
 namespace BEPUphysics.Constraints.TwoEntity.Joints
 {

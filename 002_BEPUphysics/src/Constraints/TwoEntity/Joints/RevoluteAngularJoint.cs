@@ -1,13 +1,5 @@
-using BEPUphysics.BroadPhaseEntries;
-using BEPUphysics.BroadPhaseEntries.MobileCollidables;
-using BEPUphysics.Constraints.SolverGroups;
 using BEPUphysics.DeactivationManagement;
 using BEPUphysics.EntityStateManagement;
-using BEPUphysics.UpdateableSystems.ForceFields;
-using BEPUphysics.UpdateableSystems.ForceFields.ForceFieldShapes;
-using BEPUutilities.DataStructures;
-using Matrix3X3 = BEPUutilities.Matrix3X3;
-using Vector3 = BEPUutilities.Vector3;
 
 namespace BEPUphysics.Constraints.TwoEntity.Joints
 {

@@ -1,0 +1,9 @@
+using Microsoft.Xna.Framework;
+
+namespace Engine.DebugTools
+{
+    public class DebugCommandUI : DrawableGameComponent
+    {
+        public DebugCommandUI(Game game) : base(game) { }
+    }
+}
