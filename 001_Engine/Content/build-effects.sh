@@ -1,5 +1,5 @@
 #!/bin/bash
-# Rebuilds every .fx under this folder into the compiled .xnb beside it (kept in the repo, so
+# Rebuilds every .fx under this folder (or the folder given) into the compiled .xnb beside it (kept in the repo, so
 # builds and tests never need this). x86_64 only: MonoGame's effect compiler needs Microsoft's
 # fxc.exe under Wine, as ../../../shared/tools/effects/README.md describes.
 set -e
@@ -20,12 +20,13 @@ export PATH="$fxc:$PATH" MGFXC_WINE_PATH="${MGFXC_WINE_PATH:-$HOME/.winefx}"
 out="$(mktemp -d)"
 list="$out/effects.mgcb"
 printf '/outputDir:%s\n/intermediateDir:%s\n/platform:DesktopGL\n/profile:Reach\n' "$out/bin" "$out/obj" > "$list"
-cd "$here"
+src="$(cd "${1:-$here}" && pwd)"
+cd "$src"
 find . -name '*.fx' | sed 's|^\./||' | while read -r fx; do
-    printf '#begin %s\n/importer:EffectImporter\n/processor:EffectProcessor\n/build:%s;%s\n' "$fx" "$here/$fx" "$fx" >> "$list"
+    printf '#begin %s\n/importer:EffectImporter\n/processor:EffectProcessor\n/build:%s;%s\n' "$fx" "$src/$fx" "$fx" >> "$list"
 done
 dotnet mgcb "/@:$list"
 find . -name '*.fx' | sed 's|^\./||' | while read -r fx; do
-    cp "$out/bin/${fx%.fx}.xnb" "$here/${fx%.fx}.xnb"
+    cp "$out/bin/${fx%.fx}.xnb" "$src/${fx%.fx}.xnb"
 done
 rm -rf "$out"

@@ -235,8 +235,8 @@ namespace Engine
             UpdateFieldOfView(gameTime);
             // The cross product of the rotated Right and Forward vectors is the rotated up vector,
             // so roll tilts the view.
-            Matrix matrix = Matrix.CreateFromYawPitchRoll(getYaw(), getPitch(), getRoll());
-            view = Matrix.CreateLookAt(getPosition(), target.getPosition(), Vector3.Cross(matrix.Right, matrix.Forward));
+            Matrix matrix = Matrix.CreateFromYawPitchRoll(getYaw(true), getPitch(true), getRoll(true));
+            view = Matrix.CreateLookAt(getPosition(), target.getPosition(true), Vector3.Cross(matrix.Right, matrix.Forward));
             if (fov != previousFOV)
             {
                 // The aspect ratio comes from the device's current viewport, not this camera's,

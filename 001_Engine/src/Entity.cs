@@ -703,7 +703,7 @@ namespace Engine
                     {
                         if (world)
                         {
-                            return MathHelper.ToDegrees(MathHelper.WrapAngle(parentOffsetRot.X + parent.getRotation(true).X));
+                            return MathHelper.ToDegrees(MathHelper.WrapAngle(parentOffsetRot.X + parent.getRotation(true, true).X));
                         }
 
                         return MathHelper.ToDegrees(MathHelper.WrapAngle(parentOffsetRot.X));
@@ -716,7 +716,7 @@ namespace Engine
                     Vector3 tmpScl, tmpPos;
                     Quaternion q;
                     physicsParent.WorldTransform.Decompose(out tmpScl, out q, out tmpPos);
-                    return MathHelper.ToDegrees(MathHelper.WrapAngle(parentOffsetRot.X - QuaternionToEuler(q).Z));
+                    return MathHelper.ToDegrees(MathHelper.WrapAngle(parentOffsetRot.X + QuaternionToEuler(q).Z));
                 }
             }
         }
@@ -802,7 +802,7 @@ namespace Engine
                     {
                         if (world)
                         {
-                            return MathHelper.ToDegrees(MathHelper.WrapAngle(parentOffsetRot.Y + parent.getRotation(true).Y));
+                            return MathHelper.ToDegrees(MathHelper.WrapAngle(parentOffsetRot.Y + parent.getRotation(true, true).Y));
                         }
 
                         return MathHelper.ToDegrees(MathHelper.WrapAngle(parentOffsetRot.Y));

@@ -301,8 +301,8 @@ namespace Engine
             localRotation += turnValue;
 
             Vector2 relativeToOrbit = localPosition - origin;
-            Matrix matrix = Matrix.CreateRotationX(turnValue);
-            localPosition = Vector2.Transform(relativeToOrbit, matrix);
+            Matrix matrix = Matrix.CreateRotationZ(turnValue);
+            localPosition = origin + Vector2.Transform(relativeToOrbit, matrix);
             ValuesHaveChanged = true;
 
         }

@@ -255,7 +255,7 @@ namespace Engine
         }
         public void SpaceEvenlyHorizontallyRightToLeft(int spaceBetweenItems)
         {
-            SpaceEvenlyHorizontally(spaceBetweenItems, Rectangle.Left, Rectangle.Top);
+            SpaceEvenlyHorizontallyRightToLeft(spaceBetweenItems, Rectangle.Right, Rectangle.Top);
         }
         public void SpaceEvenlyVertically(int spaceBetweenItems, int x, int y)
         {

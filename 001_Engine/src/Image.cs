@@ -102,9 +102,8 @@ namespace Engine
         }
 
         /// <summary>
-        /// numOfFramesHor drives FrameWidth while numOfFramesHorizontally drives the frame lookup;
-        /// both LoadTexture overloads set them to the same value, but the property setter changes
-        /// only the first.
+        /// numOfFramesHor, through NumberOfFramesHorizontally, drives both FrameWidth and the frame
+        /// lookup.
         /// </summary>
         private int numOfFramesHor = 0;
         private int numOfFramesVer = 0;
@@ -147,9 +146,9 @@ namespace Engine
         public int CurrentFrame
         {
             get { return currentFrame; }
-            // The value is limited to 0 through totalNumOfFrames inclusive, so with 8 frames a
-            // value of 12 becomes 8 and -1 becomes 0.
-            set { currentFrame = (int)MathHelper.Clamp(value, 0, totalNumOfFrames); }
+            // The value is limited to the frames there are, 0 through totalNumOfFrames - 1, so
+            // with 8 frames a value of 12 becomes 7 and -1 becomes 0.
+            set { currentFrame = (int)MathHelper.Clamp(value, 0, totalNumOfFrames - 1); }
         }
 
         public virtual Rectangle RenderRectangle
@@ -158,8 +157,8 @@ namespace Engine
                 // Frames are numbered row by row: on a 256×128 sheet with 4 frames per row and 2
                 // rows, frame 5 is row 1, column 1, giving (64, 64, 64×64). The frame counts must
                 // be nonzero, which the LoadTexture overloads set.
-                int frameRow = currentFrame / numOfFramesHorizontally;
-                int frameColumn = currentFrame % numOfFramesHorizontally;
+                int frameRow = currentFrame / NumberOfFramesHorizontally;
+                int frameColumn = currentFrame % NumberOfFramesHorizontally;
                 Rectangle r = new Rectangle(frameColumn * FrameWidth, frameRow * FrameHeight, FrameWidth, FrameHeight);
                 return r;
             }

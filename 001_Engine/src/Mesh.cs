@@ -578,6 +578,8 @@ namespace Engine
         {
             Mesh copy = (Mesh) mesh.MemberwiseClone();
             Meshes.Add(copy);
+            copy.renderGroup = new List<Mesh> { copy };
+            RenderGroups.Add(copy.renderGroup);
             return copy;
         }
 
