@@ -597,7 +597,7 @@ namespace Engine
             
             CollisionMeshes.Add(this); 
             
-            Entity.CollScene.AddMesh(collisionMesh);
+            Entity.CollScene.AddMesh(collisionMesh, collisionType);
 
         }
 
