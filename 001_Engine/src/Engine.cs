@@ -169,6 +169,7 @@ namespace Engine
             fullScreenViewport = new Viewport(0, 0, pp.BackBufferWidth, pp.BackBufferHeight);
 
             Kontent = new ContentLibrary(content);
+            depthEffect = Kontent.GetEffect("Special Shaders\\Depth Map");
         }
 
         public static void AddCollision(int Entity1, int Entity2)

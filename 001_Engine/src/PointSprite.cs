@@ -74,7 +74,7 @@ namespace Engine
 
                         //Draw the contents of the vertex buffer using the
                         //currently activated pass.
-                        device.DrawIndexedPrimitives(PrimitiveType.TriangleList, 24, 0, pSC.GetNumberOfPoints() * 4, 0, pSC.GetNumberOfPoints());
+                        device.DrawIndexedPrimitives(PrimitiveType.TriangleList, 0, 0, pSC.GetNumberOfPoints() * 4, 0, pSC.GetNumberOfPoints() * 2);
                     }
                 }
             }

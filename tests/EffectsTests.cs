@@ -1,0 +1,122 @@
+/*
+ * Draws through the engine's effects (Quad Effect, PointSpriteEffect and the depth map) and reads
+ * the rendered pixels back.
+ */
+using Engine;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using Xunit;
+
+namespace Tests
+{
+    public class EffectsTests
+    {
+        static readonly Vector3 Left = new Vector3(-2, 0, -10), Middle = new Vector3(0, 0, -10), Right = new Vector3(2, 0, -10);
+
+        /// <summary>
+        /// The colour drawn where a world point lands on screen through the camera.
+        /// </summary>
+        static Color PixelAt(Color[] pixels, Camera cam, Vector3 point)
+        {
+            Vector3 screen = cam.GetViewport().Project(point, cam.project, cam.view, cam.world);
+            return pixels[(int)screen.Y * TestGame.Device.PresentationParameters.BackBufferWidth + (int)screen.X];
+        }
+
+        static bool IsRed(Color color)
+        {
+            return color.R > 200 && color.G < 60 && color.B < 60;
+        }
+
+        [Fact]
+        public void QuadsOfBothFormsDrawAndARemovedQuadDisappears()
+        {
+            TestGame.Run(() =>
+            {
+                Quad quad = new Quad();
+                try
+                {
+                    quad.Load(TestGame.Device, TestGame.Game.Content, "red");
+                    quad.AddQuad(Left, 0.5f);
+                    quad.AddQuad(Right, Vector3.Backward, 0.5f);
+                    Camera cam = Camera.Cameras[0];
+
+                    Engine.Engine.DrawFinalScene(TestGame.Graphics, Color.Black, new GameTime());
+                    Color[] pixels = TestGame.BackBuffer();
+                    Assert.True(IsRed(PixelAt(pixels, cam, Left)), "camera-facing quad");
+                    Assert.True(IsRed(PixelAt(pixels, cam, Right)), "world-space quad");
+                    Assert.False(IsRed(PixelAt(pixels, cam, Middle)), "between the quads");
+
+                    quad.Remove(0);
+                    Engine.Engine.DrawFinalScene(TestGame.Graphics, Color.Black, new GameTime());
+                    pixels = TestGame.BackBuffer();
+                    Assert.False(IsRed(PixelAt(pixels, cam, Left)), "removed quad");
+                    Assert.True(IsRed(PixelAt(pixels, cam, Right)), "kept quad");
+                }
+                finally
+                {
+                    // Not Delete: it disposes the effect and texture the content manager shares.
+                    Quad.Quads.Remove(quad);
+                }
+            });
+        }
+
+        [Fact]
+        public void PointSpriteDrawsEveryPointOfACollection()
+        {
+            TestGame.Run(() =>
+            {
+                GraphicsDevice device = TestGame.Device;
+                PointSprite.Initialize(device, TestGame.Game.Content);
+                PointSpriteCollection points = new PointSpriteCollection(device, Engine.Engine.Kontent.GetTexture2D("red"), VertexBufferQuality.Good, 4);
+                points.AddPoint(Left, 0.5f);
+                points.AddPoint(Right, 0.5f);
+                PointSprite.pointSpriteCollections.Add(points);
+                try
+                {
+                    Camera cam = Camera.Cameras[0];
+                    cam.Update(device);
+                    device.Viewport = cam.GetViewport();
+                    device.DepthStencilState = DepthStencilState.Default;
+                    device.Clear(Color.Black);
+
+                    PointSprite.Draw(device, cam);
+                    Color[] pixels = TestGame.BackBuffer();
+                    Assert.True(IsRed(PixelAt(pixels, cam, Left)), "first point");
+                    Assert.True(IsRed(PixelAt(pixels, cam, Right)), "second point");
+                    Assert.False(IsRed(PixelAt(pixels, cam, Middle)), "between the points");
+                }
+                finally
+                {
+                    PointSprite.pointSpriteCollections.Remove(points);
+                }
+            });
+        }
+
+        [Fact]
+        public void AdvancedShadowSceneFillsTheDepthMapWhereAMeshStands()
+        {
+            TestGame.Run(() =>
+            {
+                Mesh mesh = new Mesh(TestGame.Game.Content);
+                try
+                {
+                    mesh.LoadModel(TestGame.Game.Content, "cube");
+                    mesh.Position(Middle);
+                    Camera cam = Camera.Cameras[0];
+
+                    Engine.Engine.DrawAdvancedShadowScene(TestGame.Graphics, new GameTime());
+                    Texture2D depthMap = Engine.Engine.DepthMap;
+                    Color[] depth = new Color[depthMap.Width * depthMap.Height];
+                    depthMap.GetData(depth);
+                    Color atMesh = PixelAt(depth, cam, Middle);
+                    Assert.NotEqual(depth[0], atMesh);
+                    Assert.True(atMesh.R > 0 && atMesh.R == atMesh.G && atMesh.R == atMesh.B, "grey depth " + atMesh);
+                }
+                finally
+                {
+                    mesh.Delete();
+                }
+            });
+        }
+    }
+}
