@@ -30,8 +30,10 @@ namespace FIRST_Game
             new Camera(graphics);
 
             Engine.Engine.DebugManager = new DebugManager(this);
+            Engine.Engine.DebugCommandUI = new DebugCommandUI(this);
             Engine.Engine.NetworkingDebugger = new DebugConsole(this);
             Components.Add(Engine.Engine.DebugManager);
+            Components.Add(Engine.Engine.DebugCommandUI);
             Components.Add(Engine.Engine.NetworkingDebugger);
             Components.Add(new ThumbstickClick(this));
 
