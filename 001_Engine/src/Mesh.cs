@@ -599,7 +599,7 @@ namespace Engine
             
             CollisionMeshes.Add(this); 
             
-            Entity.CollScene.AddMesh(collisionMesh, collisionType);
+            Entity.CollScene.AddMesh(collisionMesh);
 
         }
 

@@ -17,9 +17,16 @@ namespace Collision
 
         public List<CollisionMesh> meshes = new List<CollisionMesh>();
 
-        public void AddMesh(CollisionMesh mesh, int collisionType)
+        /// <summary>
+        /// Adds a collision model with the collision type of the Mesh that loaded it.
+        /// </summary>
+        public void AddMesh(CollisionMesh mesh)
         {
-            mesh.collisionType = collisionType;
+            foreach (Mesh owner in Mesh.CollisionMeshes)
+            {
+                if (owner.GetCollisionMesh() == mesh)
+                    mesh.collisionType = owner.GetCollisionType();
+            }
             meshes.Add(mesh);
         }
 
