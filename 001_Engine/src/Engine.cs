@@ -154,6 +154,7 @@ namespace Engine
 
             //Init gizmos and debugging lines
             LineDrawer = new BasicEffect(graphics);
+            LineDrawer.VertexColorEnabled = true;
             depthMap = new RenderTarget2D(graphics, (int)(pp.BackBufferWidth * 1.0f), (int)(pp.BackBufferHeight * 1.0f), false, SurfaceFormat.Color, DepthFormat.Depth24Stencil8);
 
             //Init depth (z-buffering) sampler
@@ -451,6 +452,8 @@ namespace Engine
                     {
                         if (mesh.IsTransparent) mesh.Draw(camera);
                     }
+
+                    DrawSimulationIsland(graphics, camera, space);
                 }
             }
 
