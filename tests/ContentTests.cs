@@ -62,6 +62,9 @@ namespace Tests
         {
             TestGame.Run(() =>
             {
+                // A mesh with its own effect puts it on the shared model's parts; put theirs back after.
+                ModelMeshPart[] parts = Engine.Engine.Kontent.GetModel("cube").Meshes.SelectMany(m => m.MeshParts).ToArray();
+                Effect[] partEffects = parts.Select(p => p.Effect).ToArray();
                 Mesh mesh = new Mesh(TestGame.Game.Content);
                 Mesh other = new Mesh(TestGame.Game.Content);
                 Mesh copy = null;
@@ -100,6 +103,7 @@ namespace Tests
                     mesh.Delete();
                     other.Delete();
                     if (copy != null) copy.Delete();
+                    for (int i = 0; i < parts.Length; i++) parts[i].Effect = partEffects[i];
                 }
             });
         }
