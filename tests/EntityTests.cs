@@ -88,6 +88,8 @@ namespace Tests
             rider.setPhysicsParent(body);
             body.Position = new Vector3(5, 0, 0);
             Near(new Vector3(5, 0, -2), rider.getPosition(true));
+            body.Orientation = Quaternion.CreateFromAxisAngle(Vector3.UnitX, 0.5f);
+            Assert.Equal(MathHelper.ToDegrees(rider.getPitch(true, true)), rider.getPitch(false, true), 3);
 
             CompoundBody compound = new CompoundBody(new List<CompoundShapeEntry> { new CompoundShapeEntry(new RigidTransform(new Vector3(1, 0, 0), Quaternion.Identity)) });
             compound.Position = new Vector3(0, 5, 0);
