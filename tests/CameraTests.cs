@@ -34,6 +34,12 @@ namespace Tests
 
                     Matrix expected = Matrix.CreatePerspectiveFieldOfView(MathHelper.ToRadians(72), TestGame.Device.Viewport.AspectRatio, 1, 100000);
                     Assert.Equal(expected, camera.project);
+
+                    // Rolled a quarter turn, the camera's up is world -X.
+                    camera.Rotate(0, 0, 90);
+                    camera.Update(TestGame.Device, At(0));
+                    ahead = Vector3.Transform(new Vector3(3, 0, 0), camera.view);
+                    Assert.True(Vector3.Distance(new Vector3(0, 2, -10), ahead) < 0.001f, ahead.ToString());
                 }
                 finally
                 {
