@@ -8,19 +8,8 @@ using BEPUphysics.NarrowPhaseSystems.Pairs;
 
 namespace BEPUphysics.ResourceManagement
 {
-    public class UnsafeResourcePool<T> where T : new()
+    public class UnsafeResourcePool<T>
     {
-        private readonly Stack<T> stack = new Stack<T>();
-
-        public T Take()
-        {
-            return stack.Count > 0 ? stack.Pop() : new T();
-        }
-
-        public void GiveBack(T item)
-        {
-            stack.Push(item);
-        }
     }
 }
 
