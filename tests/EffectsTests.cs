@@ -28,7 +28,7 @@ namespace Tests
         }
 
         [Fact]
-        public void QuadsOfBothFormsDrawAndARemovedQuadDisappears()
+        public void QuadsOfBothFormsDrawAndASwappedQuadIsSent()
         {
             TestGame.Run(() =>
             {
@@ -46,16 +46,72 @@ namespace Tests
                     Assert.True(IsRed(PixelAt(pixels, cam, Right)), "world-space quad");
                     Assert.False(IsRed(PixelAt(pixels, cam, Middle)), "between the quads");
 
+                    // One out and one in keeps the vertex count of the last upload.
                     quad.Remove(0);
+                    quad.AddQuad(Middle, 0.5f);
                     Engine.Engine.DrawFinalScene(TestGame.Graphics, Color.Black, new GameTime());
                     pixels = TestGame.BackBuffer();
                     Assert.False(IsRed(PixelAt(pixels, cam, Left)), "removed quad");
                     Assert.True(IsRed(PixelAt(pixels, cam, Right)), "kept quad");
+                    Assert.True(IsRed(PixelAt(pixels, cam, Middle)), "added quad");
                 }
                 finally
                 {
-                    // Not Delete: it disposes the effect and texture the content manager shares.
-                    Quad.Quads.Remove(quad);
+                    quad.Delete();
+                }
+            });
+        }
+
+        [Fact]
+        public void DeletingOneQuadSetLeavesTheSharedEffectAndTextureToTheOthers()
+        {
+            TestGame.Run(() =>
+            {
+                Quad deleted = new Quad();
+                Quad kept = new Quad();
+                try
+                {
+                    deleted.Load(TestGame.Device, TestGame.Game.Content, "red");
+                    deleted.AddQuad(Left, 0.5f);
+                    kept.Load(TestGame.Device, TestGame.Game.Content, "red");
+                    kept.AddQuad(Right, 0.5f);
+                    deleted.Delete();
+
+                    Engine.Engine.DrawFinalScene(TestGame.Graphics, Color.Black, new GameTime());
+                    Color[] pixels = TestGame.BackBuffer();
+                    Assert.False(IsRed(PixelAt(pixels, Camera.Cameras[0], Left)), "deleted quad");
+                    Assert.True(IsRed(PixelAt(pixels, Camera.Cameras[0], Right)), "other quad");
+                }
+                finally
+                {
+                    Quad.Quads.Remove(deleted);
+                    kept.Delete();
+                }
+            });
+        }
+
+        [Fact]
+        public void BillboardQuadIsSquareInTheViewport()
+        {
+            TestGame.Run(() =>
+            {
+                Quad quad = new Quad();
+                try
+                {
+                    quad.Load(TestGame.Device, TestGame.Game.Content, "red");
+                    quad.AddQuad(Middle, 1);
+                    Engine.Engine.DrawFinalScene(TestGame.Graphics, Color.Black, new GameTime());
+                    Color[] pixels = TestGame.BackBuffer();
+
+                    int width = 0, height = 0;
+                    for (int x = 0; x < 1280; x++) if (IsRed(pixels[360 * 1280 + x])) width++;
+                    for (int y = 0; y < 720; y++) if (IsRed(pixels[y * 1280 + 640])) height++;
+                    Assert.True(height > 20, "drawn");
+                    Assert.InRange(width, height - 2, height + 2);
+                }
+                finally
+                {
+                    quad.Delete();
                 }
             });
         }

@@ -1,9 +1,9 @@
 /*
  * Batches textured quads as four vertices each in one list, uploads that list to a dynamic vertex
  * buffer and draws every quad with one indexed call through a shared quad shader. Load must run
- * first: it builds the effect, the texture, the vertex buffer and a fixed index buffer sized for
- * MAX_QUADS. Callers then add or remove quads, call UpdateBeforeDraw to push the vertex data to
- * the GPU, and call Draw with a camera. Every instance joins the static Quads list when built and
+ * first: it takes the shared effect and texture from the content library and builds the vertex
+ * buffer and a fixed index buffer sized for MAX_QUADS. Callers then add or remove quads, call
+ * UpdateBeforeDraw to push the vertex data to the GPU, and call Draw with a camera. Every instance joins the static Quads list when built and
  * leaves it in Delete.
  */
 using System;
@@ -43,11 +43,6 @@ namespace Engine
         private List<QuadVertex> quadVerticies = new List<QuadVertex>();
 
         private short[] indices;
-        /// <summary>
-        /// Vertex count at the last upload. UpdateBeforeDraw compares against it, so only a change
-        /// in count starts a new upload.
-        /// </summary>
-        private int verticiesInBuffer = 0;
 
         public Texture2D Texture
         {
@@ -212,18 +207,13 @@ namespace Engine
         }
 
         /// <summary>
-        /// Writes the whole list from offset zero only when its length differs from the last
-        /// upload; an edit that keeps the count is not sent by this method.
+        /// Writes the whole list from offset zero, so every edit since the last call is sent.
         /// </summary>
         public void UpdateBeforeDraw(GraphicsDevice device)
         {
             if (quadVerticies.Count > 1)
             {
-                if (verticiesInBuffer != quadVerticies.Count)
-                {
-                    vertexBuffer.SetData<QuadVertex>(quadVerticies.ToArray());
-                    verticiesInBuffer = quadVerticies.Count;
-                }
+                vertexBuffer.SetData<QuadVertex>(quadVerticies.ToArray());
             }
         }
 
@@ -246,8 +236,7 @@ namespace Engine
                 quadEffect.Parameters["World"].SetValue(cam.world);
                 quadEffect.Parameters["View"].SetValue(cam.view);
                 quadEffect.Parameters["Projection"].SetValue(cam.project);
-                // Takes the aspect ratio from the display mode, not from the viewport.
-                quadEffect.Parameters["AspectRatio"].SetValue(device.DisplayMode.AspectRatio);
+                quadEffect.Parameters["AspectRatio"].SetValue(device.Viewport.AspectRatio);
                 quadEffect.Parameters["Texture"].SetValue(texture);
                 quadEffect.Parameters["FOV"].SetValue(cam.FOV);
 
@@ -277,15 +266,14 @@ namespace Engine
         }
 
         /// <summary>
-        /// Disposes the shader, the basic effect, the index buffer and the texture, then sets the
-        /// vertex list to null, so adding or drawing on this instance afterwards throws.
+        /// Disposes the basic effect and the index buffer, which this quad created, and leaves the
+        /// shader and the texture that the content library shares. It then sets the vertex list to
+        /// null, so adding or drawing on this instance afterwards throws.
         /// </summary>
         public void Delete()
         {
-            quadEffect.Dispose();
             basicEffect.Dispose();
             indexBuffer.Dispose();
-            texture.Dispose();
 
             quadVerticies.Clear();
             quadVerticies = null;
