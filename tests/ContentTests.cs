@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using Engine;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
@@ -10,6 +9,8 @@ namespace Tests
     public class ContentTests
     {
         const string TestEffect = "Test Shaders\\TestEffect";
+        const int Centre = 360 * 1280 + 640;
+        static readonly Color Green = new Color(47, 207, 79);
 
         [Fact]
         public void LibraryLoadsByBackslashNameAndCountsAssetsNobodyAskedFor()
@@ -62,12 +63,8 @@ namespace Tests
         {
             TestGame.Run(() =>
             {
-                // A mesh with its own effect puts it on the shared model's parts; put theirs back after.
-                ModelMeshPart[] parts = Engine.Engine.Kontent.GetModel("cube").Meshes.SelectMany(m => m.MeshParts).ToArray();
-                Effect[] partEffects = parts.Select(p => p.Effect).ToArray();
                 Mesh mesh = new Mesh(TestGame.Game.Content);
                 Mesh other = new Mesh(TestGame.Game.Content);
-                Mesh copy = null;
                 try
                 {
                     mesh.LoadModel(TestGame.Game.Content, "cube");
@@ -79,31 +76,110 @@ namespace Tests
                     mesh.SetEffectTechnique("White");
                     Assert.NotSame(Engine.Engine.Kontent.GetEffect(TestEffect), mesh.Effect);
 
-                    Assert.Equal(Color.White, Draw()[360 * 1280 + 640]);
+                    Assert.Equal(Color.White, Draw()[Centre]);
 
                     mesh.SetEffectTechnique("Tinted");
                     mesh.Texture = Solid(Color.White);
                     mesh.SetEffectParamater("Tint", Color.Green);
                     // Green plus the lights' ambient colour, which DrawFinalScene hands to the effect.
-                    Assert.Equal(new Color(47, 207, 79), Draw()[360 * 1280 + 640]);
+                    Assert.Equal(Green, Draw()[Centre]);
 
                     mesh.AddToRenderGroup(other);
                     Assert.Single(Mesh.RenderGroups, group => group.Contains(other));
                     mesh.RemoveFromRenderGroup(other);
                     Assert.Single(Mesh.RenderGroups, group => group.Count == 1 && group[0] == other);
-
-                    copy = Mesh.CopyMesh(mesh);
-                    copy.Position(3, 0, -10);
-                    Assert.Equal(new Color(47, 207, 79), Draw()[360 * 1280 + 640 + 170]);
-                    copy.Delete();
-                    Assert.Equal(new Color(47, 207, 79), Draw()[360 * 1280 + 640]);
                 }
                 finally
                 {
                     mesh.Delete();
                     other.Delete();
+                }
+            });
+        }
+
+        [Fact]
+        public void MeshWithItsOwnEffectLeavesTheModelToMeshesWithout()
+        {
+            TestGame.Run(() =>
+            {
+                Mesh own = new Mesh(TestGame.Game.Content);
+                Mesh plain = new Mesh(TestGame.Game.Content);
+                try
+                {
+                    own.LoadModel(TestGame.Game.Content, "cube");
+                    own.Position(0, 0, -10);
+                    own.LoadEffect(TestGame.Game.Content, TestEffect, "test", true);
+                    own.SetEffectTechnique("White");
+                    plain.LoadModel(TestGame.Game.Content, "cube");
+                    plain.Position(3, 0, -10);
+
+                    Color[] pixels = Draw();
+                    Assert.Equal(Color.White, pixels[Centre]);
+                    Assert.NotEqual(Color.Black, pixels[Centre + 170]);
+                }
+                finally
+                {
+                    own.Delete();
+                    plain.Delete();
+                }
+            });
+        }
+
+        [Fact]
+        public void CopyDrawsApartWithItsOwnHidingAndEffect()
+        {
+            TestGame.Run(() =>
+            {
+                Mesh mesh = new Mesh(TestGame.Game.Content);
+                Mesh copy = null;
+                try
+                {
+                    mesh.LoadModel(TestGame.Game.Content, "cube");
+                    mesh.Position(0, 0, -10);
+                    mesh.LoadEffect(TestGame.Game.Content, TestEffect, "test", true);
+                    mesh.Texture = Solid(Color.White);
+                    mesh.SetEffectParamater("Tint", Color.Green);
+                    copy = Mesh.CopyMesh(mesh);
+                    copy.Position(3, 0, -10);
+                    copy.SetEffectParamater("Tint", Color.Blue);
+
+                    Color[] pixels = Draw();
+                    Assert.Equal(Green, pixels[Centre]);
+                    Assert.Equal(new Color(47, 79, 255), pixels[Centre + 170]);
+
+                    copy.HideFromCamera(Camera.Cameras[0]);
+                    pixels = Draw();
+                    Assert.Equal(Green, pixels[Centre]);
+                    Assert.Equal(Color.Black, pixels[Centre + 170]);
+
+                    copy.Delete();
+                    Assert.Equal(Green, Draw()[Centre]);
+                }
+                finally
+                {
+                    mesh.Delete();
                     if (copy != null) copy.Delete();
-                    for (int i = 0; i < parts.Length; i++) parts[i].Effect = partEffects[i];
+                }
+            });
+        }
+
+        [Fact]
+        public void DeleteMeshStopsItsDrawing()
+        {
+            TestGame.Run(() =>
+            {
+                Mesh mesh = new Mesh(TestGame.Game.Content);
+                try
+                {
+                    mesh.LoadModel(TestGame.Game.Content, "cube");
+                    mesh.Position(0, 0, -10);
+                    Assert.NotEqual(Color.Black, Draw()[Centre]);
+                    Mesh.DeleteMesh(mesh);
+                    Assert.Equal(Color.Black, Draw()[Centre]);
+                }
+                finally
+                {
+                    mesh.Delete();
                 }
             });
         }
@@ -114,7 +190,7 @@ namespace Tests
             return TestGame.BackBuffer();
         }
 
-        static Texture2D Solid(Color color)
+        internal static Texture2D Solid(Color color)
         {
             Texture2D texture = new Texture2D(TestGame.Device, 1, 1);
             texture.SetData(new[] { color });

@@ -396,6 +396,7 @@ namespace Engine
                     }
                     foreach (ModelMesh mesh in model.Meshes)
                     {
+                        Effect[] partEffects = mesh.MeshParts.Select(p => p.Effect).ToArray();
                         if (effect == null)
                         {
                             foreach (BasicEffect eff in mesh.Effects)
@@ -431,6 +432,12 @@ namespace Engine
                         if (Engine.numOfMeshesDrawn < Engine.numOfMeshToRender)
                         {
                             mesh.Draw();
+                        }
+
+                        // Reset the effects, which other meshes of the model draw with
+                        for (int i = 0; i < partEffects.Length; i++)
+                        {
+                            mesh.MeshParts[i].Effect = partEffects[i];
                         }
                     }
                 }
@@ -577,6 +584,9 @@ namespace Engine
         public static Mesh CopyMesh(Mesh mesh)
         {
             Mesh copy = (Mesh) mesh.MemberwiseClone();
+            copy.hidingCameras = new List<Camera>(mesh.hidingCameras);
+            if (mesh.effect != null) copy.effect = mesh.effect.Clone();
+            copy.ApplyTexture();
             Meshes.Add(copy);
             copy.renderGroup = new List<Mesh> { copy };
             RenderGroups.Add(copy.renderGroup);
@@ -585,7 +595,7 @@ namespace Engine
 
         public static void DeleteMesh(Mesh mesh)
         {
-            Meshes.Remove(mesh);
+            mesh.Delete();
             mesh = null;
         }
 
