@@ -148,8 +148,64 @@ namespace Tests
             });
         }
 
+        static Color DepthAt(Camera cam, Vector3 point)
+        {
+            Texture2D depthMap = Engine.Engine.DepthMap;
+            Color[] depth = new Color[depthMap.Width * depthMap.Height];
+            depthMap.GetData(depth);
+            Assert.NotEqual(depth[0], PixelAt(depth, cam, point));
+            return PixelAt(depth, cam, point);
+        }
+
         [Fact]
-        public void AdvancedShadowSceneFillsTheDepthMapWhereAMeshStands()
+        public void AdvancedShadowSceneFillsTheDepthMapWithTheNearestMesh()
+        {
+            TestGame.Run(() =>
+            {
+                Mesh near = new Mesh(TestGame.Game.Content);
+                Mesh far = new Mesh(TestGame.Game.Content);
+                try
+                {
+                    near.LoadModel(TestGame.Game.Content, "cube");
+                    near.Position(0, 0, -6);
+                    far.LoadModel(TestGame.Game.Content, "cube");
+                    far.Position(Middle);
+                    Camera cam = Camera.Cameras[0];
+
+                    far.Hide();
+                    Engine.Engine.DrawAdvancedShadowScene(TestGame.Graphics, new GameTime());
+                    Color nearOnly = DepthAt(cam, Middle);
+                    Assert.True(nearOnly.R > 0 && nearOnly.R == nearOnly.G && nearOnly.R == nearOnly.B, "grey depth " + nearOnly);
+
+                    // The far mesh is drawn after the near one, and a SpriteBatch left depth testing off.
+                    far.Unhide();
+                    TestGame.Device.DepthStencilState = DepthStencilState.None;
+                    Engine.Engine.DrawAdvancedShadowScene(TestGame.Graphics, new GameTime());
+                    Assert.Equal(nearOnly, DepthAt(cam, Middle));
+                }
+                finally
+                {
+                    near.Delete();
+                    far.Delete();
+                }
+            });
+        }
+
+        [Fact]
+        public void GetFromTargetReturnsTheTargetItDrewInto()
+        {
+            TestGame.Run(() =>
+            {
+                using (RenderTarget2D target = new RenderTarget2D(TestGame.Device, 64, 64))
+                {
+                    Effect depthEffect = Engine.Engine.Kontent.GetEffect("Special Shaders\\Depth Map");
+                    Assert.Same(target, Engine.Engine.GetFromTarget(depthEffect, "Depth Map", Camera.Cameras[0], TestGame.Device, target, new GameTime()));
+                }
+            });
+        }
+
+        [Fact]
+        public void AdvancedShadowScenePushesChangedLightsIntoMeshEffects()
         {
             TestGame.Run(() =>
             {
@@ -158,19 +214,18 @@ namespace Tests
                 {
                     mesh.LoadModel(TestGame.Game.Content, "cube");
                     mesh.Position(Middle);
-                    Camera cam = Camera.Cameras[0];
+                    mesh.LoadEffect(TestGame.Game.Content, "Test Shaders\\TestEffect", "test", true);
+                    mesh.Texture = ContentTests.Solid(Color.White);
+                    mesh.SetEffectParamater("Tint", Color.Green);
+                    Light.SetAmbientColor(new Color(0, 200, 200));
 
                     Engine.Engine.DrawAdvancedShadowScene(TestGame.Graphics, new GameTime());
-                    Texture2D depthMap = Engine.Engine.DepthMap;
-                    Color[] depth = new Color[depthMap.Width * depthMap.Height];
-                    depthMap.GetData(depth);
-                    Color atMesh = PixelAt(depth, cam, Middle);
-                    Assert.NotEqual(depth[0], atMesh);
-                    Assert.True(atMesh.R > 0 && atMesh.R == atMesh.G && atMesh.R == atMesh.B, "grey depth " + atMesh);
+                    Assert.Equal(new Color(0, 255, 200), PixelAt(TestGame.BackBuffer(), Camera.Cameras[0], Middle));
                 }
                 finally
                 {
                     mesh.Delete();
+                    Light.SetAmbientColor(Color.DarkSlateGray);
                 }
             });
         }

@@ -89,6 +89,87 @@ namespace Tests
         }
 
         [Fact]
+        public void RenderToTargetDrawsTheInstanceCollections()
+        {
+            TestGame.Run(() =>
+            {
+                MeshInstanceCollection collection = new MeshInstanceCollection(Engine.Engine.Kontent.GetModel("cube"),
+                    new List<Matrix> { Matrix.CreateTranslation(0, 0, -10) });
+                using (RenderTarget2D target = Target())
+                {
+                    try
+                    {
+                        Engine.Engine.RenderToTarget(Camera.Cameras[0], TestGame.Graphics, target, Color.Black);
+                        Color[] pixels = new Color[1280 * 720];
+                        target.GetData(pixels);
+                        Assert.NotEqual(Color.Black, At(pixels, 640, 360));
+                    }
+                    finally
+                    {
+                        MeshInstanceCollection.MeshInstanceCollections.Remove(collection);
+                    }
+                }
+            });
+        }
+
+        [Fact]
+        public void CameraRendersComeFromEachCamerasViewport()
+        {
+            TestGame.Run(() =>
+            {
+                Camera left = Camera.Cameras[0];
+                Camera right = new Camera(TestGame.Graphics);
+                right.SetViewport(640, 0, 640, 720);
+                Mesh mesh = new Mesh(TestGame.Game.Content);
+                using (RenderTarget2D leftTarget = Target(), rightTarget = Target())
+                {
+                    try
+                    {
+                        mesh.LoadModel(TestGame.Game.Content, "cube");
+                        mesh.Position(0, 0, -10);
+                        left.SetRenderTexture(Engine.Engine.RenderToTarget(left, TestGame.Graphics, leftTarget, Color.Black));
+                        right.SetRenderTexture(Engine.Engine.RenderToTarget(right, TestGame.Graphics, rightTarget, Color.Black));
+
+                        Engine.Engine.DrawFinalCameraRenders(new SpriteBatch(TestGame.Device));
+                        Assert.NotEqual(Color.Black, At(TestGame.BackBuffer(), 960, 360));
+                    }
+                    finally
+                    {
+                        Camera.Cameras.Remove(right);
+                        left.SetRenderTexture(null);
+                        mesh.Delete();
+                    }
+                }
+            });
+        }
+
+        [Fact]
+        public void FinalRendersDrawOverTheSceneInBothOverloads()
+        {
+            TestGame.Run(() =>
+            {
+                Texture2D texture = ContentTests.Solid(Color.Red);
+                Engine.Engine.AddToFinalRender(texture);
+                try
+                {
+                    Assert.Equal(Color.Red, Draw()[0]);
+                    Engine.Engine.DrawFinalScene(TestGame.Graphics, Color.Black, new GameTime(), new Space());
+                    Assert.Equal(Color.Red, TestGame.BackBuffer()[0]);
+                }
+                finally
+                {
+                    // The engine keeps its final renders; a clear texture draws nothing.
+                    texture.SetData(new[] { Color.Transparent });
+                }
+            });
+        }
+
+        static RenderTarget2D Target()
+        {
+            return new RenderTarget2D(TestGame.Device, 1280, 720, false, SurfaceFormat.Color, DepthFormat.Depth24);
+        }
+
+        [Fact]
         public void SpaceOverloadDrawsIslandBoxesInTheirColourAndCrowds()
         {
             TestGame.Run(() =>

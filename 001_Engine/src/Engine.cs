@@ -135,7 +135,7 @@ namespace Engine
             batch.Begin();
             foreach (Camera camera in Camera.Cameras)
             {
-                batch.Draw(camera.GetRenderTexture(), new Vector2(camera.GetViewport().X, camera.GetViewport().Y), new Rectangle(0,0, camera.GetViewport().Width, camera.GetViewport().Height), Color.White);
+                batch.Draw(camera.GetRenderTexture(), new Vector2(camera.GetViewport().X, camera.GetViewport().Y), camera.GetViewport().Bounds, Color.White);
             }
             batch.End();
         }
@@ -320,6 +320,10 @@ namespace Engine
 
             // Sets viewport to normal
             graphics.GraphicsDevice.Viewport = new Viewport(0, 0, graphics.GraphicsDevice.PresentationParameters.BackBufferWidth, graphics.GraphicsDevice.PresentationParameters.BackBufferHeight);
+            foreach (Texture2D texture in finalRenders)
+            {
+                RenderTexture(texture);
+            }
         }
 
         public static void DrawFinalScene(GraphicsDeviceManager graphics, Color color, GameTime gameTime, Space space)
@@ -460,6 +464,10 @@ namespace Engine
 
             // Sets viewport to normal
             graphics.GraphicsDevice.Viewport = fullScreenViewport;
+            foreach (Texture2D texture in finalRenders)
+            {
+                RenderTexture(texture);
+            }
         }
 
         private static Dictionary<SimulationIsland, BoundingBox> islandBoundingBoxes = new Dictionary<SimulationIsland, BoundingBox>();
@@ -561,6 +569,9 @@ namespace Engine
         {
             device.SetRenderTarget(renderTarget);
             device.Clear(ClearOptions.Target, Color.Black, 1.0f, 0);
+            device.DepthStencilState = DepthStencilState.Default;
+            // Light.Draw in the meshes' depth pass clears the flag the final scene still needs
+            bool lightsChanged = Light.HasChanged;
 
             // Hides the camera if it is hidden
             if (!camera.IsHidden())
@@ -584,8 +595,9 @@ namespace Engine
 
             device.SetRenderTarget(null);
             device.Clear(Color.Black);
+            Light.HasChanged = lightsChanged;
 
-            return RenderTarget;
+            return renderTarget;
         }
 
         /// <summary>
@@ -675,6 +687,7 @@ namespace Engine
 
                 foreach(MeshInstanceCollection meshCollection in MeshInstanceCollection.MeshInstanceCollections)
                 {
+                    meshCollection.Draw(cam);
                 }
 
                 graphics.GraphicsDevice.DepthStencilState = DepthStencilStateTest;
