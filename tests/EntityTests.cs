@@ -98,5 +98,36 @@ namespace Tests
             part.EnablePhysics(compound, 0);
             Near(new Vector3(0, 5, -1), part.GetFullTransformation().Translation);
         }
+
+        static Entity SmoothlyMoved(Vector3 scale)
+        {
+            Entity entity = new Entity();
+            entity.setScale(scale);
+            entity.SmoothMovementTicks = 4;
+            entity.SmoothingMovement = true;
+            entity.Position(10, 0, 0);
+            return entity;
+        }
+
+        [Fact]
+        public void SmoothingTakesTheTicksSetForIt()
+        {
+            Entity entity = SmoothlyMoved(Vector3.One);
+            for (int frame = 1; frame < 4; frame++)
+                Assert.InRange(entity.GetFullTransformation().Translation.X, 0.01f, 9.99f);
+            Assert.Equal(new Vector3(10, 0, 0), entity.GetFullTransformation().Translation);
+            Assert.False(entity.SmoothingMovement);
+        }
+
+        [Fact]
+        public void ScaledEntityKeepsItsSizeWhileItSmooths()
+        {
+            Entity entity = SmoothlyMoved(new Vector3(2));
+            Vector3 scale, position;
+            Quaternion rotation;
+            entity.GetFullTransformation().Decompose(out scale, out rotation, out position);
+            Assert.InRange(position.X, 0.01f, 9.99f);
+            Near(new Vector3(2), scale);
+        }
     }
 }

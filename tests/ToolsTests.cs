@@ -1,4 +1,6 @@
 using System;
+using System.Diagnostics;
+using System.IO;
 using Engine.Tools;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Net;
@@ -30,6 +32,23 @@ namespace Tests
             Engine.Engine.GameTime = new GameTime(TimeSpan.FromMilliseconds(1016.9), TimeSpan.Zero);
             Performance.EndTimer();
             Assert.Equal(TimeSpan.FromMilliseconds(16), Performance.DeltaTime);
+        }
+
+        [Fact]
+        public void WriteBitsWritesTheByteMostSignificantBitFirst()
+        {
+            StringWriter output = new StringWriter();
+            TextWriterTraceListener listener = new TextWriterTraceListener(output);
+            Trace.Listeners.Add(listener);
+            try
+            {
+                ALNOVIAMath.WriteBits(0x0F);
+            }
+            finally
+            {
+                Trace.Listeners.Remove(listener);
+            }
+            Assert.Equal("00001111 " + Environment.NewLine, output.ToString());
         }
     }
 }

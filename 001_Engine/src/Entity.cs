@@ -1112,8 +1112,6 @@ namespace Engine
             {
                 smoothMovementCount++;
 
-                smoothMovementTicks = 30;
-
                 if (smoothMovementCount < smoothMovementTicks)
                 {
                     float tick = (float)smoothMovementCount / (float)smoothMovementTicks;
@@ -1132,7 +1130,7 @@ namespace Engine
 
                     tmpQuat = Quaternion.Slerp(rot, endRot, tick);
 
-                    startSmoothMatrix = Matrix.Identity * Matrix.CreateFromQuaternion(tmpQuat) * Matrix.CreateTranslation(mixedScale);
+                    startSmoothMatrix = Matrix.CreateScale(Vector3.SmoothStep(tmpScl, scl, tick)) * Matrix.CreateFromQuaternion(tmpQuat) * Matrix.CreateTranslation(mixedScale);
 
                     return startSmoothMatrix;
                 }

@@ -110,7 +110,7 @@ namespace Engine.Tools
 
             for (int i = 0; i < 8; i += 1)
             {
-                
+                Debug.Write(bits[7 - i]);
             }
 
             Debug.WriteLine(" ");
