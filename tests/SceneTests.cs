@@ -51,6 +51,9 @@ namespace Tests
                     // Far from the origin, the sky must still surround the camera, and it must
                     // not cover the nearer primitive.
                     sky = new Skybox(Engine.Engine.Kontent.GetModel("cube"), 50);
+                    // On this GL the first draw through a shader pair not used before ignores the
+                    // depth already written, so let the sky's shader be used once first.
+                    Draw();
                     // A SpriteBatch drawn after the scene leaves depth writes off.
                     TestGame.Device.DepthStencilState = DepthStencilState.None;
                     pixels = Draw();
