@@ -396,7 +396,8 @@ namespace Engine
                     }
                     foreach (ModelMesh mesh in model.Meshes)
                     {
-                        Effect[] partEffects = mesh.MeshParts.Select(p => p.Effect).ToArray();
+                        // Only a mesh with its own effect swaps the parts' effects, so only it saves them
+                        Effect[] partEffects = effect == null ? Array.Empty<Effect>() : mesh.MeshParts.Select(p => p.Effect).ToArray();
                         if (effect == null)
                         {
                             foreach (BasicEffect eff in mesh.Effects)
