@@ -3,8 +3,8 @@
  * buffer and draws every quad with one indexed call through a shared quad shader. Load must run
  * first: it takes the shared effect and texture from the content library and builds the vertex
  * buffer and a fixed index buffer sized for MAX_QUADS. Callers then add or remove quads, call
- * UpdateBeforeDraw to push the vertex data to the GPU, and call Draw with a camera. Every instance joins the static Quads list when built and
- * leaves it in Delete.
+ * UpdateBeforeDraw to push the vertex data to the GPU, and call Draw with a camera. Every instance
+ * joins the static Quads list when built and leaves it in Delete.
  */
 using System;
 using System.Collections.Generic;
