@@ -76,13 +76,13 @@ namespace Tests
                     mesh.SetEffectTechnique("White");
                     Assert.NotSame(Engine.Engine.Kontent.GetEffect(TestEffect), mesh.Effect);
 
-                    Assert.Equal(Color.White, Draw()[Centre]);
+                    Assert.Equal(Color.White, TestGame.DrawScene()[Centre]);
 
                     mesh.SetEffectTechnique("Tinted");
                     mesh.Texture = Solid(Color.White);
                     mesh.SetEffectParamater("Tint", Color.Green);
                     // Green plus the lights' ambient colour, which DrawFinalScene hands to the effect.
-                    Assert.Equal(Green, Draw()[Centre]);
+                    Assert.Equal(Green, TestGame.DrawScene()[Centre]);
 
                     mesh.AddToRenderGroup(other);
                     Assert.Single(Mesh.RenderGroups, group => group.Contains(other));
@@ -113,7 +113,7 @@ namespace Tests
                     plain.LoadModel(TestGame.Game.Content, "cube");
                     plain.Position(3, 0, -10);
 
-                    Color[] pixels = Draw();
+                    Color[] pixels = TestGame.DrawScene();
                     Assert.Equal(Color.White, pixels[Centre]);
                     Assert.NotEqual(Color.Black, pixels[Centre + 170]);
                 }
@@ -143,17 +143,17 @@ namespace Tests
                     copy.Position(3, 0, -10);
                     copy.SetEffectParamater("Tint", Color.Blue);
 
-                    Color[] pixels = Draw();
+                    Color[] pixels = TestGame.DrawScene();
                     Assert.Equal(Green, pixels[Centre]);
                     Assert.Equal(new Color(47, 79, 255), pixels[Centre + 170]);
 
                     copy.HideFromCamera(Camera.Cameras[0]);
-                    pixels = Draw();
+                    pixels = TestGame.DrawScene();
                     Assert.Equal(Green, pixels[Centre]);
                     Assert.Equal(Color.Black, pixels[Centre + 170]);
 
                     copy.Delete();
-                    Assert.Equal(Green, Draw()[Centre]);
+                    Assert.Equal(Green, TestGame.DrawScene()[Centre]);
                 }
                 finally
                 {
@@ -173,9 +173,9 @@ namespace Tests
                 {
                     mesh.LoadModel(TestGame.Game.Content, "cube");
                     mesh.Position(0, 0, -10);
-                    Assert.NotEqual(Color.Black, Draw()[Centre]);
+                    Assert.NotEqual(Color.Black, TestGame.DrawScene()[Centre]);
                     Mesh.DeleteMesh(mesh);
-                    Assert.Equal(Color.Black, Draw()[Centre]);
+                    Assert.Equal(Color.Black, TestGame.DrawScene()[Centre]);
                 }
                 finally
                 {
@@ -184,11 +184,6 @@ namespace Tests
             });
         }
 
-        static Color[] Draw()
-        {
-            Engine.Engine.DrawFinalScene(TestGame.Graphics, Color.Black, new GameTime());
-            return TestGame.BackBuffer();
-        }
 
         internal static Texture2D Solid(Color color)
         {

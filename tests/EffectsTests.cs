@@ -40,8 +40,7 @@ namespace Tests
                     quad.AddQuad(Right, Vector3.Backward, 0.5f);
                     Camera cam = Camera.Cameras[0];
 
-                    Engine.Engine.DrawFinalScene(TestGame.Graphics, Color.Black, new GameTime());
-                    Color[] pixels = TestGame.BackBuffer();
+                    Color[] pixels = TestGame.DrawScene();
                     Assert.True(IsRed(PixelAt(pixels, cam, Left)), "camera-facing quad");
                     Assert.True(IsRed(PixelAt(pixels, cam, Right)), "world-space quad");
                     Assert.False(IsRed(PixelAt(pixels, cam, Middle)), "between the quads");
@@ -49,8 +48,7 @@ namespace Tests
                     // One out and one in keeps the vertex count of the last upload.
                     quad.Remove(0);
                     quad.AddQuad(Middle, 0.5f);
-                    Engine.Engine.DrawFinalScene(TestGame.Graphics, Color.Black, new GameTime());
-                    pixels = TestGame.BackBuffer();
+                    pixels = TestGame.DrawScene();
                     Assert.False(IsRed(PixelAt(pixels, cam, Left)), "removed quad");
                     Assert.True(IsRed(PixelAt(pixels, cam, Right)), "kept quad");
                     Assert.True(IsRed(PixelAt(pixels, cam, Middle)), "added quad");
@@ -77,8 +75,7 @@ namespace Tests
                     kept.AddQuad(Right, 0.5f);
                     deleted.Delete();
 
-                    Engine.Engine.DrawFinalScene(TestGame.Graphics, Color.Black, new GameTime());
-                    Color[] pixels = TestGame.BackBuffer();
+                    Color[] pixels = TestGame.DrawScene();
                     Assert.False(IsRed(PixelAt(pixels, Camera.Cameras[0], Left)), "deleted quad");
                     Assert.True(IsRed(PixelAt(pixels, Camera.Cameras[0], Right)), "other quad");
                 }
@@ -100,8 +97,7 @@ namespace Tests
                 {
                     quad.Load(TestGame.Device, TestGame.Game.Content, "red");
                     quad.AddQuad(Middle, 1);
-                    Engine.Engine.DrawFinalScene(TestGame.Graphics, Color.Black, new GameTime());
-                    Color[] pixels = TestGame.BackBuffer();
+                    Color[] pixels = TestGame.DrawScene();
 
                     int width = 0, height = 0;
                     for (int x = 0; x < 1280; x++) if (IsRed(pixels[360 * 1280 + x])) width++;

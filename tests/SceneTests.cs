@@ -15,11 +15,6 @@ namespace Tests
 {
     public class SceneTests
     {
-        static Color[] Draw()
-        {
-            Engine.Engine.DrawFinalScene(TestGame.Graphics, Color.Black, new GameTime());
-            return TestGame.BackBuffer();
-        }
 
         static Color At(Color[] pixels, int x, int y)
         {
@@ -44,7 +39,7 @@ namespace Tests
                 try
                 {
                     camera.Position(0, 0, 300);
-                    Color[] pixels = Draw();
+                    Color[] pixels = TestGame.DrawScene();
                     Assert.Equal(Color.Red, At(pixels, 640, 360));
                     Assert.Equal(Color.Black, At(pixels, 20, 20));
 
@@ -53,10 +48,10 @@ namespace Tests
                     sky = new Skybox(Engine.Engine.Kontent.GetModel("cube"), 50);
                     // On this GL the first draw through a shader pair not used before ignores the
                     // depth already written, so let the sky's shader be used once first.
-                    Draw();
+                    TestGame.DrawScene();
                     // A SpriteBatch drawn after the scene leaves depth writes off.
                     TestGame.Device.DepthStencilState = DepthStencilState.None;
-                    pixels = Draw();
+                    pixels = TestGame.DrawScene();
                     Assert.Equal(Color.Red, At(pixels, 640, 360));
                     Assert.NotEqual(Color.Black, At(pixels, 20, 20));
                     Assert.NotEqual(Color.Black, At(pixels, 1260, 700));
@@ -79,7 +74,7 @@ namespace Tests
                     new List<Matrix> { Matrix.CreateTranslation(-3, 0, -10), Matrix.CreateTranslation(3, 0, -10) });
                 try
                 {
-                    Color[] pixels = Draw();
+                    Color[] pixels = TestGame.DrawScene();
                     Assert.NotEqual(Color.Black, At(pixels, 491, 360));
                     Assert.NotEqual(Color.Black, At(pixels, 789, 360));
                     Assert.Equal(Color.Black, At(pixels, 640, 360));
@@ -155,7 +150,7 @@ namespace Tests
                 Engine.Engine.AddToFinalRender(texture);
                 try
                 {
-                    Assert.Equal(Color.Red, Draw()[0]);
+                    Assert.Equal(Color.Red, TestGame.DrawScene()[0]);
                     Engine.Engine.DrawFinalScene(TestGame.Graphics, Color.Black, new GameTime(), new Space());
                     Assert.Equal(Color.Red, TestGame.BackBuffer()[0]);
                 }

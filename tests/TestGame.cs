@@ -51,6 +51,15 @@ namespace Tests
         }
 
         /// <summary>
+        /// Draws the engine's scene on black and reads it back.
+        /// </summary>
+        public static Color[] DrawScene()
+        {
+            global::Engine.Engine.DrawFinalScene(Graphics, Color.Black, new GameTime());
+            return BackBuffer();
+        }
+
+        /// <summary>
         /// Reads the back buffer's pixels after a draw.
         /// </summary>
         public static Color[] BackBuffer()
