@@ -129,5 +129,17 @@ namespace Tests
             Assert.InRange(position.X, 0.01f, 9.99f);
             Near(new Vector3(2), scale);
         }
+
+        [Fact]
+        public void RollNearThePoleStaysInRoll()
+        {
+            foreach (float roll in new[] { 1.54f, -1.54f, 1.4f })
+            {
+                Quaternion q = Quaternion.CreateFromYawPitchRoll(0, 0, roll);
+                Vector3 expected = new Vector3(0, 0, roll == 1.4f ? roll : System.Math.Sign(roll) * MathHelper.PiOver2);
+                Near(expected, Entity.QuaternionToYawPitchRoll(q));
+                Near(expected, Engine.Engine.QuaternionToPitchYawRoll(q));
+            }
+        }
     }
 }

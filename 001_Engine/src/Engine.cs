@@ -738,15 +738,15 @@ namespace Engine
             if (test > 0.49902344f) // singularity at north pole
             {
                 yaw = 2 * (float)Math.Atan2(q.X, q.W);
-                pitch = (float)Math.PI / 2;
-                roll = 0;
+                pitch = 0;
+                roll = (float)Math.PI / 2;
                 return;
             }
             if (test < -0.49902344f) // singularity at south pole
             {
                 yaw = -2 * (float)Math.Atan2(q.X, q.W);
-                pitch = -(float)(Math.PI / 2);
-                roll = 0;
+                pitch = 0;
+                roll = -(float)(Math.PI / 2);
                 return;
             }
             float sqx = q.X * q.X;

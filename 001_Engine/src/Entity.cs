@@ -1398,8 +1398,8 @@ namespace Engine
             {
                 var sign = (float)Math.Sign(unit);
                 yaw = sign * 2 * (float)Math.Atan2(q.X, q.W);
-                pitch = sign * MathHelper.PiOver2;
-                roll = 0;
+                pitch = 0;
+                roll = sign * MathHelper.PiOver2;
             }
             else
             {
