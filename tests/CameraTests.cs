@@ -34,6 +34,9 @@ namespace Tests
 
                     Matrix expected = Matrix.CreatePerspectiveFieldOfView(MathHelper.ToRadians(72), TestGame.Device.Viewport.AspectRatio, 1, 100000);
                     Assert.Equal(expected, camera.project);
+                    camera.setClipRange(2, 500);
+                    camera.Update(TestGame.Device, At(0));
+                    Assert.Equal(Matrix.CreatePerspectiveFieldOfView(MathHelper.ToRadians(72), TestGame.Device.Viewport.AspectRatio, 2, 500), camera.project);
 
                     // Rolled a quarter turn, the camera's up is world -X.
                     camera.Rotate(0, 0, 90);

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Engine;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
@@ -54,6 +55,15 @@ namespace Tests
                 Assert.True(Light.HasChanged);
                 Light.DrawBasic(effect);
                 Assert.Equal(new Vector3(0, 10, 0), effect.Parameters["light1Position"].GetValueVector3());
+
+                first.Delete();
+                Light third = new Light(0, 0, 8);
+                Light.Draw(effect, Matrix.Identity);
+                Assert.Equal(new Vector3(0.6f, 0, 0.8f), effect.Parameters["light1Direction"].GetValueVector3());
+                Matrix secondView = Matrix.CreateLookAt(new Vector3(3, 0, 4), new Vector3(0, 5, 0), Vector3.Up);
+                Assert.Equal(secondView * Matrix.CreatePerspectiveFieldOfView(MathHelper.PiOver2, 4f / 3f, 0.5f, 100f), effect.Parameters["light1WorldViewProjection"].GetValueMatrix());
+                second.Delete();
+                third.Delete();
                 Light.SetAmbientColor(Color.DarkSlateGray);
             });
         }
@@ -88,6 +98,8 @@ namespace Tests
                     Assert.Single(Mesh.RenderGroups, group => group.Contains(other));
                     mesh.RemoveFromRenderGroup(other);
                     Assert.Single(Mesh.RenderGroups, group => group.Count == 1 && group[0] == other);
+                    mesh.AddToRenderGroup(other, 100);
+                    Assert.Single(Mesh.RenderGroups, group => group.Count == 2 && group.Contains(mesh) && group.Contains(other));
                 }
                 finally
                 {
@@ -116,11 +128,40 @@ namespace Tests
                     Color[] pixels = TestGame.DrawScene();
                     Assert.Equal(Color.White, pixels[Centre]);
                     Assert.NotEqual(Color.Black, pixels[Centre + 170]);
+
+                    TestGame.Device.Clear(Color.Black);
+                    TestGame.Device.RasterizerState = RasterizerState.CullCounterClockwise;
+                    own.Draw2(Camera.Cameras[0]);
+                    Assert.Equal(Color.White, TestGame.BackBuffer()[Centre]);
+                    Assert.NotEqual(Color.Black, TestGame.DrawScene()[Centre + 170]);
                 }
                 finally
                 {
                     own.Delete();
                     plain.Delete();
+                }
+            });
+        }
+
+        [Fact]
+        public void EffectOverrideDrawPutsBackEachPartsOwnEffect()
+        {
+            TestGame.Run(() =>
+            {
+                Mesh mesh = new Mesh(TestGame.Game.Content);
+                try
+                {
+                    mesh.LoadModel(TestGame.Game.Content, "two-part");
+                    ModelMesh model = Engine.Engine.Kontent.GetModel("two-part").Meshes[0];
+                    Effect[] before = model.MeshParts.Select(p => p.Effect).ToArray();
+                    Assert.Equal(2, before.Distinct().Count());
+
+                    mesh.Draw(Camera.Cameras[0], Engine.Engine.Kontent.GetEffect(TestEffect).Clone(), "test");
+                    Assert.Equal(before, model.MeshParts.Select(p => p.Effect));
+                }
+                finally
+                {
+                    mesh.Delete();
                 }
             });
         }

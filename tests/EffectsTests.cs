@@ -52,6 +52,12 @@ namespace Tests
                     Assert.False(IsRed(PixelAt(pixels, cam, Left)), "removed quad");
                     Assert.True(IsRed(PixelAt(pixels, cam, Right)), "kept quad");
                     Assert.True(IsRed(PixelAt(pixels, cam, Middle)), "added quad");
+
+                    // Past 16384 quads the vertex numbers no longer fit in 16 bits.
+                    for (int i = 0; i < 16383; i++) quad.AddQuad(new Vector3(0, 0, 10));
+                    quad.AddQuad(Left, 0.5f);
+                    Assert.True(IsRed(PixelAt(TestGame.DrawScene(), cam, Left)), "quad 16386");
+                    Assert.Equal(QuadVertex.SizeInBytes, QuadVertex.VertexDeclaration.VertexStride);
                 }
                 finally
                 {

@@ -52,12 +52,16 @@ namespace Tests
                 group.Move(100, 50);
                 Assert.Equal(new Vector2(100, 75), second.ScreenPosition);
                 Assert.Equal(new Rectangle(100, 75, 30, 40), second.Rectangle);
+                first.BottomAlignInEntity(second);
+                Assert.Equal(115, first.ScreenPosition.Y);
+                first.TopAlignInEntity(second);
+                Assert.Equal(75, first.ScreenPosition.Y);
 
                 second.Hidden = true;
-                Assert.Equal(new Rectangle(100, 50, 50, 20), group.Rectangle);
+                Assert.Equal(new Rectangle(100, 75, 50, 20), group.Rectangle);
                 group.Clear();
                 Assert.Null(first.Group);
-                Assert.Equal(new Vector2(100, 50), first.ScreenPosition);
+                Assert.Equal(new Vector2(100, 75), first.ScreenPosition);
             });
         }
 

@@ -37,6 +37,10 @@ namespace Tests
             child.setParent(null);
             Near(new Vector3(15, 0, 0), child.getPosition());
             Assert.Throws<System.Exception>(() => parent.setParent(parent));
+
+            parent.Rotate(30, 90, 0);
+            child.setParent(parent);
+            Near(new Vector3(15, 0, 0), child.getPosition(true));
         }
 
         [Fact]
@@ -88,6 +92,9 @@ namespace Tests
             rider.setPhysicsParent(body);
             body.Position = new Vector3(5, 0, 0);
             Near(new Vector3(5, 0, -2), rider.getPosition(true));
+            rider.Translate(new Vector3(0, 0, 1));
+            rider.Translate(0, 0, 1);
+            Near(new Vector3(5, 0, 0), rider.getPosition(true));
             body.Orientation = Quaternion.CreateFromAxisAngle(Vector3.UnitX, 0.5f);
             Assert.Equal(MathHelper.ToDegrees(rider.getPitch(true, true)), rider.getPitch(false, true), 3);
 

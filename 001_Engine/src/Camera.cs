@@ -3,8 +3,8 @@
  * matrices and a culling frustum. Initialize creates the target one unit along negative Z and
  * parents it to the camera so it moves with it. It also sizes the viewport to the preferred back
  * buffer and adds the camera to the shared list. Each Update advances any timed field-of-view
- * change and rebuilds the view matrix. It rebuilds the projection only when the field of view has
- * changed, then refreshes the frustum.
+ * change and rebuilds the view matrix. It rebuilds the projection only when the field of view or
+ * the clip range has changed, then refreshes the frustum.
  */
 using System;
 using System.Collections.Generic;
@@ -27,8 +27,8 @@ namespace Engine
         float clipNear = 1, clipFar = 100000;
         float fov = 72;
         /// <summary>
-        /// Zero means no projection has been built yet; fov starts at 72, so the first Update
-        /// always builds one.
+        /// Zero means the projection must be built; fov starts at 72, so the first Update always
+        /// builds one, and setClipRange sets it back to zero.
         /// </summary>
         float previousFOV = 0;
         float fovGoal = 72;
@@ -208,10 +208,10 @@ namespace Engine
          */
         public void setClipRange(float near, float far)
         {
-            // New clip planes reach the projection only when it is next rebuilt, which happens on
-            // a FOV change.
+            // The next Update rebuilds the projection with the new clip planes.
             clipNear = near;
             clipFar = far;
+            previousFOV = 0;
         }
 
         /*
@@ -240,7 +240,7 @@ namespace Engine
             if (fov != previousFOV)
             {
                 // The aspect ratio comes from the device's current viewport, not this camera's,
-                // and like the clip range it is read only when the FOV changed.
+                // and like the clip range it is read only when the projection is rebuilt.
                 project = Matrix.CreatePerspectiveFieldOfView(MathHelper.ToRadians(fov), device.Viewport.AspectRatio, clipNear, clipFar);
                 previousFOV = fov;
             }

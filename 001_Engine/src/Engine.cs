@@ -536,12 +536,12 @@ namespace Engine
                 }
 
                 // Draw all the lines, if any exist (accessing the 0th index of an empty array throws).
-                if (space.DeactivationManager.SimulationIslands.Count > 0)
+                if (islandBoundingBoxes.Count > 0)
                 {
                     foreach (var pass in LineDrawer.CurrentTechnique.Passes)
                     {
                         pass.Apply();
-                        graphics.GraphicsDevice.DrawUserPrimitives(PrimitiveType.LineList, boundingBoxLines.ToArray(), 0, space.DeactivationManager.SimulationIslands.Count * 12);
+                        graphics.GraphicsDevice.DrawUserPrimitives(PrimitiveType.LineList, boundingBoxLines.ToArray(), 0, islandBoundingBoxes.Count * 12);
                     }
                 }
 

@@ -106,7 +106,7 @@ namespace Engine
             ParticleSystem = particleSystem;
             particleLifeTime = lifeTime;
             emitingStarted = gameTime;
-            ParticleEmitters.Add(this);
+            if (!ParticleEmitters.Contains(this)) ParticleEmitters.Add(this);
         }
 
         public Entity()
@@ -150,7 +150,7 @@ namespace Engine
                 yaw = parent.getYaw(true, true);
                 roll = parent.getRoll(true, true);
 
-                Matrix inverseParentWorld = Matrix.CreateFromYawPitchRoll(-yaw, -pitch, -roll);
+                Matrix inverseParentWorld = Matrix.Invert(Matrix.CreateFromYawPitchRoll(yaw, pitch, roll));
 
                 parentOffsetRot = rotation - parent.getRotation(true, true);
 
@@ -381,7 +381,7 @@ namespace Engine
         /// <param name="translation_">3D-Vector containing the translation.</param>
         public void Translate(Vector3 translation_)
         {
-            if (parent != null)
+            if (parent != null || physicsParent != null)
                 parentOffsetPos += translation_;
 
             position += translation_;
@@ -397,7 +397,7 @@ namespace Engine
         {
             Vector3 translation_ = new Vector3(X, Y, Z);
 
-            if (parent != null)
+            if (parent != null || physicsParent != null)
                 parentOffsetPos += translation_;
 
             position += translation_;
@@ -925,7 +925,7 @@ namespace Engine
         /// <returns>A 4x4 Rotation Matrix.</returns>
         public Matrix getRotationMatrix()
         {
-            if (physicsEntity == null)
+            if (physicsEntity == null || !isPhysicsEnabled)
             {
                 return Matrix.CreateFromYawPitchRoll(getYaw(true, true), getPitch(true, true), getRoll(true, true));
             }

@@ -113,7 +113,7 @@ namespace Engine
             get
             {
                 if (Group == null) return MathHelper.ToDegrees(localRotation);
-                else return MathHelper.ToDegrees(localRotation + Group.LocalRotationRadians);
+                else return MathHelper.ToDegrees(localRotation + Group.ScreenRotationRadians);
             }
             set
             {
@@ -134,7 +134,7 @@ namespace Engine
                 if (Group == null)
                     return localRotation;
                 else
-                    return localRotation + Group.LocalRotationRadians;
+                    return localRotation + Group.ScreenRotationRadians;
             }
 
         }
@@ -262,14 +262,22 @@ namespace Engine
 
         public void TopAlignInEntity(Entity2D entity2D)
         {
-            LocalPosition =
-                new Vector2(LocalPosition.X, entity2D.Rectangle.Top);
+            if (entity2D.Group == null)
+                LocalPosition =
+                    new Vector2(LocalPosition.X, entity2D.Rectangle.Top);
+            else
+                LocalPosition =
+                    new Vector2(LocalPosition.X, entity2D.Rectangle.Top - entity2D.Group.ScreenPosition.Y);
         }
 
         public void BottomAlignInEntity(Entity2D entity2D)
         {
-            LocalPosition =
-                new Vector2(LocalPosition.X, entity2D.Rectangle.Bottom);
+            if (entity2D.Group == null)
+                LocalPosition =
+                    new Vector2(LocalPosition.X, entity2D.Rectangle.Bottom);
+            else
+                LocalPosition =
+                    new Vector2(LocalPosition.X, entity2D.Rectangle.Bottom - entity2D.Group.ScreenPosition.Y);
         }
 
         public void CenterInEntity(Entity2D entity2D)

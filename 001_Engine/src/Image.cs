@@ -203,7 +203,7 @@ namespace Engine
                 SpriteBatch.End();
                 if (showOrigin)
                 {
-                    Group.helperImage[0].LocalPosition = Origin + ScreenPosition;
+                    Group.helperImage[0].LocalPosition = ScreenPosition;
                     Group.helperImage[0].Draw();
                 }
                 if (showCorners)

@@ -29,7 +29,7 @@ namespace Engine
         static Color ambientColor = Color.DarkSlateGray;
         private static bool hasChanged = true;
         /// <summary>
-        /// The constructor adds each light here, and no code removes it. List order decides which
+        /// The constructor adds each light here and Delete removes it. List order decides which
         /// light fills slots 1 to 8.
         /// </summary>
         static List<Light> Lights = new List<Light>();
@@ -39,6 +39,12 @@ namespace Engine
             Position(X, Y, Z);
 
             Lights.Add(this);
+            hasChanged = true;
+        }
+
+        public void Delete()
+        {
+            Lights.Remove(this);
             hasChanged = true;
         }
 
@@ -120,16 +126,14 @@ namespace Engine
                     effect.Parameters["light" + (i + 1).ToString() + "Direction"].SetValue(lightDir);
                 }
 
-                // The light1 name is checked and written on every pass of the loop, so with
-                // several lights the matrix left in the effect is the one for the last light
-                // looped. It looks from the light toward (0, 5, 0) with a 90 degree, 4:3
+                // Each light's matrix looks from the light toward (0, 5, 0) with a 90 degree, 4:3
                 // projection from 0.5 to 100.
-                if (effect.Parameters["light1WorldViewProjection"] != null)
+                if (effect.Parameters["light" + (i + 1).ToString() + "WorldViewProjection"] != null)
                 {
                     Matrix lightViewMatrix = Matrix.CreateLookAt(Lights[i].getPosition(true), new Vector3(0, 5, 0), Vector3.Up);
                     Matrix projectionmatrix = Matrix.CreatePerspectiveFieldOfView(MathHelper.ToRadians(90), 4f / 3f, 0.5f, 100f);
 
-                    effect.Parameters["light1WorldViewProjection"].SetValue(world * lightViewMatrix * projectionmatrix);
+                    effect.Parameters["light" + (i + 1).ToString() + "WorldViewProjection"].SetValue(world * lightViewMatrix * projectionmatrix);
                 }
 
             }

@@ -218,7 +218,7 @@ namespace Engine
                 lastLowest = int.MaxValue;
                 for (int iA = 0; iA < sortList.Count; iA++)
                 {
-                    if (sortList[iA].drawOrder < lastLowest && sortList[iA].drawOrder > lowest)
+                    if (sortList[iA].drawOrder < lastLowest && sortList[iA].drawOrder >= lowest && !renderGroup.Contains(sortList[iA]))
                     {
                         tempToAdd = iA;
                         lastLowest = sortList[iA].drawOrder;
@@ -288,7 +288,7 @@ namespace Engine
 
         public void UseEffect(string name)
         {
-            effect = effects[effectNames.IndexOf(name)].Clone();
+            effect = effects[effectNames.LastIndexOf(name)].Clone();
             if (Texture != null) ApplyTexture();
         }
 
@@ -465,7 +465,7 @@ namespace Engine
                             getRoll(true, true))
                             * Matrix.CreateTranslation(getPosition(true)));
 
-                        Effect tempEffect = null;
+                        Effect[] tempEffects = mesh.MeshParts.Select(p => p.Effect).ToArray();
                         foreach (ModelMeshPart p in mesh.MeshParts)
                         {
                                 if (effect.Parameters["Projection"] != null)
@@ -521,16 +521,15 @@ namespace Engine
 
                             
 
-                            tempEffect = p.Effect;
                             p.Effect = effect;
                         }
                         mesh.Draw();
 
 
-                        // Reset the effect
-                        foreach (ModelMeshPart p in mesh.MeshParts)
+                        // Reset each part's effect
+                        for (int i = 0; i < tempEffects.Length; i++)
                         {
-                            p.Effect = tempEffect;
+                            mesh.MeshParts[i].Effect = tempEffects[i];
                         }
                     }
                 }
@@ -549,6 +548,7 @@ namespace Engine
 
                     foreach (ModelMesh mesh in model.Meshes)
                     {
+                        Effect[] partEffects = mesh.MeshParts.Select(p => p.Effect).ToArray();
                         foreach (ModelMeshPart p in mesh.MeshParts)
                         {
                             effect.Parameters["Projection"].SetValue(cam.project);
@@ -562,7 +562,7 @@ namespace Engine
                             getRoll(true, true))
                             * Matrix.CreateTranslation(getPosition(true)));
 
-                            effect.GraphicsDevice.RasterizerState.CullMode = CullMode.CullCounterClockwiseFace;
+                            effect.GraphicsDevice.RasterizerState = RasterizerState.CullCounterClockwise;
 
                             if (effect.Parameters["Texture"] != null)
                             effect.Parameters["Texture"].SetValue(texture);
@@ -576,6 +576,13 @@ namespace Engine
                             Light.Draw(effect, transforms[mesh.ParentBone.Index]);
 
                              p.Effect = effect;
+                        }
+                        mesh.Draw();
+
+                        // Reset the effects, which other meshes of the model draw with
+                        for (int i = 0; i < partEffects.Length; i++)
+                        {
+                            mesh.MeshParts[i].Effect = partEffects[i];
                         }
                     }
                 }

@@ -42,7 +42,7 @@ namespace Engine
         /// </summary>
         private List<QuadVertex> quadVerticies = new List<QuadVertex>();
 
-        private short[] indices;
+        private int[] indices;
 
         public Texture2D Texture
         {
@@ -186,24 +186,24 @@ namespace Engine
             // upload.
             vertexBuffer = new DynamicVertexBuffer(device, QuadVertex.VertexDeclaration, MAX_QUADS * 4, BufferUsage.WriteOnly);
 
-            indices = new Int16[MAX_QUADS * 6];
+            indices = new int[MAX_QUADS * 6];
 
             // Each quad becomes two triangles that share the diagonal from corner 0 to corner 2.
             // For quad i = 2 the indices are 8, 9, 10 and 8, 10, 11. The pattern never depends on
             // the vertex data, so this buffer is filled only once.
             for (int i = 0; i < MAX_QUADS; i++)
             {
-                indices[i * 6] = (Int16)((i * 4));
-                indices[i * 6 + 1] = (Int16)((i * 4) + 1);
-                indices[i * 6 + 2] = (Int16)((i * 4) + 2);
+                indices[i * 6] = i * 4;
+                indices[i * 6 + 1] = i * 4 + 1;
+                indices[i * 6 + 2] = i * 4 + 2;
 
-                indices[i * 6 + 3] = (Int16)((i * 4));
-                indices[i * 6 + 4] = (Int16)((i * 4) + 2);
-                indices[i * 6 + 5] = (Int16)((i * 4) + 3);
+                indices[i * 6 + 3] = i * 4;
+                indices[i * 6 + 4] = i * 4 + 2;
+                indices[i * 6 + 5] = i * 4 + 3;
             }
 
-            indexBuffer = new IndexBuffer(device, IndexElementSize.SixteenBits, indices.Length, BufferUsage.WriteOnly);
-            indexBuffer.SetData<short>(indices);
+            indexBuffer = new IndexBuffer(device, IndexElementSize.ThirtyTwoBits, indices.Length, BufferUsage.WriteOnly);
+            indexBuffer.SetData<int>(indices);
         }
 
         /// <summary>
@@ -266,14 +266,15 @@ namespace Engine
         }
 
         /// <summary>
-        /// Disposes the basic effect and the index buffer, which this quad created, and leaves the
-        /// shader and the texture that the content library shares. It then sets the vertex list to
-        /// null, so adding or drawing on this instance afterwards throws.
+        /// Disposes the basic effect and the index and vertex buffers, which this quad created, and
+        /// leaves the shader and the texture that the content library shares. It then sets the vertex
+        /// list to null, so adding or drawing on this instance afterwards throws.
         /// </summary>
         public void Delete()
         {
             basicEffect.Dispose();
             indexBuffer.Dispose();
+            vertexBuffer.Dispose();
 
             quadVerticies.Clear();
             quadVerticies = null;

@@ -18,7 +18,7 @@ namespace Engine
         //technique to reduce the amount of data that must be uploaded from the CPU
         //with each new particle. By sending only 1 position for each particle instead
         //of 4, the expensive CPU to GPU transfers are much smaller.
-        public const int SizeInBytes = 21;
+        public const int SizeInBytes = 24;
 
         public Short2 Corner;
         public Vector3 Position;

@@ -102,7 +102,7 @@ namespace BEPUphysics.Constraints.TwoEntity.Joints
 {
     public abstract class Joint
     {
-        protected byte error, totalImpulse;
+        protected byte error, totalImpulse, relativeVelocity;
 
         public byte Error { get { return error; } }
         public byte TotalImpulse { get { return totalImpulse; } }
@@ -113,7 +113,7 @@ namespace BEPUphysics.Constraints.TwoEntity.JointLimits
 {
     public abstract class JointLimit
     {
-        protected byte error, totalImpulse;
+        protected byte error, totalImpulse, relativeVelocity;
 
         public byte Error { get { return error; } }
         public byte TotalImpulse { get { return totalImpulse; } }

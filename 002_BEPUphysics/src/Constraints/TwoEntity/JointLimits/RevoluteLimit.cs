@@ -17,7 +17,7 @@ namespace BEPUphysics.Constraints.TwoEntity.JointLimits
         /// Gets the current relative velocity of the constraint in world space.
         /// </summary>
         public byte RelativeVelocity {
-            get { return error; }
+            get { return relativeVelocity; }
         }
     }
 }

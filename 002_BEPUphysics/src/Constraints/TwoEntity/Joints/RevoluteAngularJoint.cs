@@ -12,7 +12,7 @@ namespace BEPUphysics.Constraints.TwoEntity.Joints
         /// Gets the world space relative velocity of the joint along the axes.
         /// </summary>
         public byte RelativeVelocity {
-            get { return error; }
+            get { return relativeVelocity; }
         }
     }
 }
