@@ -435,11 +435,7 @@ namespace Engine
                             mesh.Draw();
                         }
 
-                        // Reset the effects, which other meshes of the model draw with
-                        for (int i = 0; i < partEffects.Length; i++)
-                        {
-                            mesh.MeshParts[i].Effect = partEffects[i];
-                        }
+                        ResetPartEffects(mesh, partEffects);
                     }
                 }
             }
@@ -465,7 +461,7 @@ namespace Engine
                             getRoll(true, true))
                             * Matrix.CreateTranslation(getPosition(true)));
 
-                        Effect[] tempEffects = mesh.MeshParts.Select(p => p.Effect).ToArray();
+                        Effect[] partEffects = mesh.MeshParts.Select(p => p.Effect).ToArray();
                         foreach (ModelMeshPart p in mesh.MeshParts)
                         {
                                 if (effect.Parameters["Projection"] != null)
@@ -526,11 +522,7 @@ namespace Engine
                         mesh.Draw();
 
 
-                        // Reset each part's effect
-                        for (int i = 0; i < tempEffects.Length; i++)
-                        {
-                            mesh.MeshParts[i].Effect = tempEffects[i];
-                        }
+                        ResetPartEffects(mesh, partEffects);
                     }
                 }
             }
@@ -579,13 +571,20 @@ namespace Engine
                         }
                         mesh.Draw();
 
-                        // Reset the effects, which other meshes of the model draw with
-                        for (int i = 0; i < partEffects.Length; i++)
-                        {
-                            mesh.MeshParts[i].Effect = partEffects[i];
-                        }
+                        ResetPartEffects(mesh, partEffects);
                     }
                 }
+            }
+        }
+
+        /// <summary>
+        /// Puts back the effects saved from each part, which other meshes of the model draw with.
+        /// </summary>
+        private static void ResetPartEffects(ModelMesh mesh, Effect[] partEffects)
+        {
+            for (int i = 0; i < partEffects.Length; i++)
+            {
+                mesh.MeshParts[i].Effect = partEffects[i];
             }
         }
 
