@@ -1,5 +1,5 @@
 // Stand-in for BEPUphysics (not served by any registry): the other halves and base types of the
-// few library files in 002_BEPUphysics/src, holding only what those files name. Nothing here
+// few library files in BEPUphysics/src, holding only what those files name. Nothing here
 // simulates anything.
 using System.Collections.Generic;
 using BEPUphysics.DeactivationManagement;
