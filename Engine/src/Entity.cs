@@ -991,7 +991,7 @@ namespace Engine
                 else
                 {
                     // If nothing changed, return prev calc
-                    bool nothingChanged = false;
+                    bool anythingChanged = false;
 
                     // Recalculate only if changed
                     Vector3 scl = getScale();
@@ -1001,7 +1001,7 @@ namespace Engine
                         previousScale = scl;
                         previousScaleMatrix = CreateCustomScale(scl);
 
-                        nothingChanged = true;
+                        anythingChanged = true;
                     }
 
                     Vector3 rot = new Vector3(getPitch(true, true), getYaw(true, true), getRoll(true, true));
@@ -1011,7 +1011,7 @@ namespace Engine
                         previousRotation = rot;
                         previousRotationMatrix = Matrix.CreateFromYawPitchRoll(rot.Y, rot.X, rot.Z);
 
-                        nothingChanged = true;
+                        anythingChanged = true;
                     }
 
                     Vector3 trans = getPosition(true);
@@ -1021,11 +1021,11 @@ namespace Engine
                         previousTranslation = trans;
                         previousTranslationMatrix = Matrix.CreateTranslation(trans);
 
-                        nothingChanged = true;
+                        anythingChanged = true;
                     }
 
                     if (worldTransform == defaultWorldTransform ||
-                        nothingChanged)
+                        anythingChanged)
                     {
                         // World = (Scl * Rot) * Pos
                         worldTransform = previousScaleMatrix * previousRotationMatrix * previousTranslationMatrix;
@@ -1124,13 +1124,13 @@ namespace Engine
                     Vector3 scl;
                     currentMatrix.Decompose(out scl, out endRot, out endPos);
 
-                    Vector3 mixedScale;
-                    mixedScale = Vector3.SmoothStep(pos, endPos, tick);
+                    Vector3 mixedPosition;
+                    mixedPosition = Vector3.SmoothStep(pos, endPos, tick);
                     
 
                     tmpQuat = Quaternion.Slerp(rot, endRot, tick);
 
-                    startSmoothMatrix = Matrix.CreateScale(Vector3.SmoothStep(tmpScl, scl, tick)) * Matrix.CreateFromQuaternion(tmpQuat) * Matrix.CreateTranslation(mixedScale);
+                    startSmoothMatrix = Matrix.CreateScale(Vector3.SmoothStep(tmpScl, scl, tick)) * Matrix.CreateFromQuaternion(tmpQuat) * Matrix.CreateTranslation(mixedPosition);
 
                     return startSmoothMatrix;
                 }

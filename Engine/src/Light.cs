@@ -157,8 +157,8 @@ namespace Engine
 
                 if (effect.Parameters["light" + (i + 1).ToString() + "Position"] != null)
                 {
-                    Vector3 lightDir = Lights[i].getPosition(true);
-                    effect.Parameters["light" + (i + 1).ToString() + "Position"].SetValue(lightDir);
+                    Vector3 lightPosition = Lights[i].getPosition(true);
+                    effect.Parameters["light" + (i + 1).ToString() + "Position"].SetValue(lightPosition);
                 }
             }
             if (effect.Parameters["ambientColor"] != null)

@@ -63,7 +63,7 @@ namespace Engine
                     // and index buffers; the vertex range drawn covers four vertices per point.
                     device.SetVertexBuffer(pSC.GetVertexBuffer());
                     device.Indices = pSC.GetIndexBuffer();
-                    effect.CurrentTechnique = effect.Techniques[pSC.GetBufferTechnigue()];
+                    effect.CurrentTechnique = effect.Techniques[pSC.GetBufferTechnique()];
                     effect.Parameters["ColorMap"].SetValue(
                       pSC.GetTexture());
 

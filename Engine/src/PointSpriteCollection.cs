@@ -73,7 +73,7 @@ namespace Engine
             return indexBuffer;
         }
 
-        public string GetBufferTechnigue()
+        public string GetBufferTechnique()
         {
             return quality.ToString() + "AlphaBlend";
         }

@@ -142,12 +142,12 @@ namespace Engine
         /// </summary>
         public void Remove(int index)
         {
-            List<QuadVertex> curverlist = new List<QuadVertex>();
+            List<QuadVertex> verticesToRemove = new List<QuadVertex>();
             for (int i = 0; i < 4; i++)
             {
-                curverlist.Add(quadVerticies[index * 4 + i]); //so we can remove one at a time.
+                verticesToRemove.Add(quadVerticies[index * 4 + i]); //so we can remove one at a time.
             }
-            foreach (QuadVertex ver in curverlist)
+            foreach (QuadVertex ver in verticesToRemove)
             {
                 quadVerticies.Remove(ver);
             }
