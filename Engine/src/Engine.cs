@@ -148,14 +148,14 @@ namespace Engine
         public static void Initialize(GraphicsDevice graphics, ContentManager content)
         {
             PresentationParameters pp = graphics.PresentationParameters;
-            RenderTarget = new RenderTarget2D(graphics, (int)(pp.BackBufferWidth * 1.0f), (int)(pp.BackBufferHeight * 1.0f), false, SurfaceFormat.Color, DepthFormat.Depth24Stencil8);
+            RenderTarget = new RenderTarget2D(graphics, pp.BackBufferWidth, pp.BackBufferHeight, false, SurfaceFormat.Color, DepthFormat.Depth24Stencil8);
             //Init Batch
             batch = new SpriteBatch(graphics);
 
             //Init gizmos and debugging lines
             LineDrawer = new BasicEffect(graphics);
             LineDrawer.VertexColorEnabled = true;
-            depthMap = new RenderTarget2D(graphics, (int)(pp.BackBufferWidth * 1.0f), (int)(pp.BackBufferHeight * 1.0f), false, SurfaceFormat.Color, DepthFormat.Depth24Stencil8);
+            depthMap = new RenderTarget2D(graphics, pp.BackBufferWidth, pp.BackBufferHeight, false, SurfaceFormat.Color, DepthFormat.Depth24Stencil8);
 
             //Init depth (z-buffering) sampler
             defaultSamplerState.AddressU = TextureAddressMode.Wrap;
@@ -214,11 +214,6 @@ namespace Engine
             numOfTrianglesLastRender = 0;
             // Sets the GraphicsDevice to help speed us up.
             GraphicsDevice device = graphics.GraphicsDevice;
-
-            List<Texture2D> cameraTargets = new List<Texture2D>();
-            List<Viewport> viewports = new List<Viewport>();
-
-            Viewport viewport = graphics.GraphicsDevice.Viewport;
 
             // Clear the screen
             device.Clear(color);
@@ -332,8 +327,6 @@ namespace Engine
             // Sets the GraphicsDevice to help speed us up.
             GraphicsDevice device = graphics.GraphicsDevice;
 
-            Viewport viewport = graphics.GraphicsDevice.Viewport;
-
             // Clear the screen
             device.Clear(color);
 
@@ -393,8 +386,7 @@ namespace Engine
                     //Resets the DSS and RS
                     reset3DGraphics(graphics);
                     //Gets and sets the graphics device once for every camera
-                    Viewport tempViewport = camera.GetViewport();
-                    graphics.GraphicsDevice.Viewport = tempViewport;
+                    graphics.GraphicsDevice.Viewport = camera.GetViewport();
                     // Updates the camera accordingly to watch animations for models
                     camera.Update(graphics.GraphicsDevice, gameTime);
 
@@ -557,7 +549,6 @@ namespace Engine
         }
         public static void DrawAdvancedShadowScene(GraphicsDeviceManager graphics, GameTime gameTime)
         {
-            PresentationParameters pp = graphics.GraphicsDevice.PresentationParameters;
             GetFromTarget(depthEffect, "Depth Map", Camera.Cameras[0], graphics.GraphicsDevice, depthMap, gameTime);
             DrawFinalScene(graphics, Color.Black, gameTime);
 
@@ -620,8 +611,6 @@ namespace Engine
             //Sets the graphics device to the render target
 
             device.SetRenderTarget(renderTarget);
-
-            Viewport viewport = graphics.GraphicsDevice.Viewport;
 
             // Clear the screen
             device.Clear(color);
@@ -772,12 +761,12 @@ namespace Engine
         public static bool RemoteRobotAuthority;
         #region Debugging Stuff
 
-        public static global::Engine.DebugTools.TimeRuler TimeRuler;
-        public static global::Engine.DebugTools.DebugManager DebugManager;
-        public static global::Engine.DebugTools.DebugCommandUI DebugCommandUI;
-        public static global::Engine.DebugTools.FpsCounter FpsCounter;
-        public static global::Engine.DebugConsole NetworkingDebugger;
-        public static global::Engine.DebugTools.PhysicsWatch VariableWatch;
+        public static DebugTools.TimeRuler TimeRuler;
+        public static DebugTools.DebugManager DebugManager;
+        public static DebugTools.DebugCommandUI DebugCommandUI;
+        public static DebugTools.FpsCounter FpsCounter;
+        public static DebugConsole NetworkingDebugger;
+        public static DebugTools.PhysicsWatch VariableWatch;
         public static BasicEffect LineDrawer;
 
         static DepthStencilState currentStencilState;

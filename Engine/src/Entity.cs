@@ -32,9 +32,9 @@ namespace Engine
 
         public static CollisionScene CollScene = new CollisionScene();
 
-        public static List<Entity> ParticleEmitters = new List<global::Engine.Entity>();
+        public static List<Entity> ParticleEmitters = new List<Entity>();
 
-        public global::Engine.Particles.ParticleSystem ParticleSystem
+        public ParticleSystem ParticleSystem
         {
             get { return particleSystem; }
             set { particleSystem = value; }
@@ -88,7 +88,7 @@ namespace Engine
             set { smoothMovementTicks = value; }
         }
 
-        private global::Engine.Particles.ParticleSystem particleSystem = null;
+        private ParticleSystem particleSystem = null;
         private TimeSpan timeBetweenParticles;
         private float timeLeftOver = 0.0f;
         private TimeSpan emitingStarted;
@@ -101,7 +101,7 @@ namespace Engine
         int smoothMovementTicks = 10;
         int smoothMovementCount = 0;
 
-        public void Emit(global::Engine.Particles.ParticleSystem particleSystem, TimeSpan lifeTime, TimeSpan gameTime)
+        public void Emit(ParticleSystem particleSystem, TimeSpan lifeTime, TimeSpan gameTime)
         {
             ParticleSystem = particleSystem;
             particleLifeTime = lifeTime;
@@ -236,7 +236,7 @@ namespace Engine
 
             Vector3 scale, pos;
             Quaternion quat;
-            ((BEPUphysics.Entities.Entity)parent_).WorldTransform.Decompose(out scale, out quat, out pos);
+            parent_.WorldTransform.Decompose(out scale, out quat, out pos);
 
             Vector3 euler = QuaternionToEuler(quat);
             euler = new Vector3(euler.Z, euler.X, euler.Y);
@@ -1114,7 +1114,7 @@ namespace Engine
 
                 if (smoothMovementCount < smoothMovementTicks)
                 {
-                    float tick = (float)smoothMovementCount / (float)smoothMovementTicks;
+                    float tick = (float)smoothMovementCount / smoothMovementTicks;
 
                     Quaternion rot, endRot, tmpQuat;
                     Vector3 pos, endPos, tmpScl;
@@ -1124,8 +1124,7 @@ namespace Engine
                     Vector3 scl;
                     currentMatrix.Decompose(out scl, out endRot, out endPos);
 
-                    Vector3 mixedPosition;
-                    mixedPosition = Vector3.SmoothStep(pos, endPos, tick);
+                    Vector3 mixedPosition = Vector3.SmoothStep(pos, endPos, tick);
                     
 
                     tmpQuat = Quaternion.Slerp(rot, endRot, tick);

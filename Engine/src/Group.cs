@@ -151,10 +151,7 @@ namespace Engine
             foreach (Entity2D child in Entity2Ds)
             {
                 if (child is Group)
-                {
-                    var c = child as Group;
-                    c.ValuesHaveChanged = ValuesHaveChanged;
-                }
+                    (child as Group).ValuesHaveChanged = ValuesHaveChanged;
                 else
                     child.ValuesHaveChanged = ValuesHaveChanged;
             }

@@ -159,8 +159,7 @@ namespace Engine
                 // be nonzero, which the LoadTexture overloads set.
                 int frameRow = currentFrame / NumberOfFramesHorizontally;
                 int frameColumn = currentFrame % NumberOfFramesHorizontally;
-                Rectangle r = new Rectangle(frameColumn * FrameWidth, frameRow * FrameHeight, FrameWidth, FrameHeight);
-                return r;
+                return new Rectangle(frameColumn * FrameWidth, frameRow * FrameHeight, FrameWidth, FrameHeight);
             }
             set
             {

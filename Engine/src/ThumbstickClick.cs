@@ -33,7 +33,7 @@ namespace Engine
         public override void Update(GameTime gameTime)
         {
             GamePadState currentState = GamePad.GetState(PlayerIndex.One);
-            if (currentState.ThumbSticks.Left.X < MIDDLE_SENSITIVITY && currentState.ThumbSticks.Left.X > -0.1f && currentState.ThumbSticks.Left.Y < MIDDLE_SENSITIVITY && currentState.ThumbSticks.Left.Y > -0.1f)
+            if (currentState.ThumbSticks.Left.X < MIDDLE_SENSITIVITY && currentState.ThumbSticks.Left.X > -MIDDLE_SENSITIVITY && currentState.ThumbSticks.Left.Y < MIDDLE_SENSITIVITY && currentState.ThumbSticks.Left.Y > -MIDDLE_SENSITIVITY)
                 leftStickWasInMiddle = true;
 
             base.Update(gameTime);

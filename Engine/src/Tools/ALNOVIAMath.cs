@@ -102,10 +102,7 @@ namespace Engine.Tools
             {
                 bool isValued = (bitfield & 0x1) == 1;
                 bitfield >>= 1;
-
-                int value;
-                if (isValued) value = 1; else value = 0;
-                bits[i] = value;
+                bits[i] = isValued ? 1 : 0;
             }
 
             for (int i = 0; i < 8; i += 1)
