@@ -55,7 +55,7 @@ namespace Tests
         /// </summary>
         public static Color[] DrawScene()
         {
-            global::Engine.Engine.DrawFinalScene(Graphics, Color.Black, new GameTime());
+            Engine.Engine.DrawFinalScene(Graphics, Color.Black, new GameTime());
             return BackBuffer();
         }
 
